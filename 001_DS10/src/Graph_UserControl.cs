@@ -607,7 +607,7 @@ namespace DS10
         {
             if (e.Button == MouseButtons.Right)
             {
-                var p = Cursor.Position;
+                var p = System.Windows.Forms.Cursor.Position;
                
                 System.Drawing.Point point = this.PointToClient(p);
                 System.Drawing.Point p2 = new System.Drawing.Point(point.X, point.Y);

@@ -68,6 +68,28 @@ namespace DS10
     //INIファイルの設定値を読み書きする
     public class INIFileIO
     {
+        /// <summary>
+        /// Positions in the list that DS10Constants.SetMainUnitIniData reads; the same rows as in
+        /// INIFileSettings.
+        /// </summary>
+        public enum UnitIniData
+        {
+            FOLDER = INIFileSettings.INI_FILE_DATA_FOLDER,
+            LANG = INIFileSettings.INI_DISPLAY_LANGUAGE,
+            DISPLAY = INIFileSettings.INI_JUDGE_NG_DISPLAY,
+            AUTO = INIFileSettings.INI_GRAPH_AUTO_SCALE,
+            X_MAX = INIFileSettings.INI_GRAPH_X_MAX,
+            X_MIN = INIFileSettings.INI_GRAPH_X_MIN,
+            X_NUM = INIFileSettings.INI_GRAPH_X_INT,
+            Y_MAX = INIFileSettings.INI_GRAPH_Y_MAX,
+            Y_MIN = INIFileSettings.INI_GRAPH_Y_MIN,
+            Y_NUM = INIFileSettings.INI_GRAPH_Y_INT,
+            DECIMALPOINT = INIFileSettings.INI_DISPLAY_DECIMAL_POINT,
+            PRINTPREVIEW = INIFileSettings.INI_PRINT_PREVIEW,
+            IS_DUAL_GRAPH_USE = INIFileSettings.INI_GRAPH_DUAL_GRAPH_USE,
+            IS_WIN7_BIG_SCREEN = INIFileSettings.INI_DISPLAY_WIN7_MAG,
+        };
+
         System.Collections.ArrayList mIniDataList;   //色々なデータを入れるための入れ物
 
         /// <summary>
