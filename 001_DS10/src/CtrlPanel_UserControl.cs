@@ -16,7 +16,9 @@ namespace DS10
 		public CtrlPanel_UserControl()
 		{
 			InitializeComponent();
+			BackColor = DS10Constants.GetTab1Color();
 			MakeButton();
+			CtrlPanel_UserControl_Resize(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -48,14 +50,24 @@ namespace DS10
 				mButton[i].Click += handler[i];
 				this.Controls.Add(mButton[i]);
 			}
+			// Set before the panel is first shown: under Mono a button hidden after it has been
+			// painted leaves its face on the panel.
+			mButton[6].Visible = DS10Constants.IS_DUAL_GRAPH_USE;
 		}
 
 		/// <summary>
-		/// ボタンを2列に配置し、比較ボタンは2連グラフ使用時だけ表示する
+		/// 比較ボタンは2連グラフ使用時だけ表示する
 		/// </summary>
 		public void InitUserCtrl()
 		{
-			BackColor = DS10Constants.GetTab1Color();
+			mButton[6].Visible = DS10Constants.IS_DUAL_GRAPH_USE;
+		}
+
+		/// <summary>
+		/// ボタンを2列に配置する
+		/// </summary>
+		private void CtrlPanel_UserControl_Resize(object sender, EventArgs e)
+		{
 			int gap = 10;
 			int w = (this.ClientSize.Width - gap * 3) / 2;
 			int h = (this.ClientSize.Height - gap * 5) / 4;
@@ -63,7 +75,6 @@ namespace DS10
 			{
 				mButton[i].SetBounds(gap + (w + gap) * (i % 2), gap + (h + gap) * (i / 2), w, h);
 			}
-			mButton[6].Visible = DS10Constants.IS_DUAL_GRAPH_USE;
 		}
 
 		private Tab1_Form GetParent()
@@ -163,6 +174,7 @@ namespace DS10
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.Name = "CtrlPanel_UserControl";
 			this.Size = new System.Drawing.Size(380, 230);
+			this.Resize += new System.EventHandler(this.CtrlPanel_UserControl_Resize);
 			this.ResumeLayout(false);
 		}
 

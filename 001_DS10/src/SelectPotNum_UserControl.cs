@@ -16,6 +16,7 @@ namespace DS10
 		{
 			mParent = parent;
 			InitializeComponent();
+			BackColor = DS10Constants.GetTab1Color();
 			InitCtrl();
 
 			// The handlers are attached after the first values are set, so building the control
@@ -51,7 +52,6 @@ namespace DS10
 
 		public void InitUserCtrl()
 		{
-			BackColor = DS10Constants.GetTab1Color();
 			numericUpDown1.Value = DS10Constants.GetPodNo_Index() + 1;
 			checkBox_AllJudge.Checked = DS10Constants.IS_PRINT_ALL_JUDGE;
 			mParent.ChangeMeasureListView(DS10Constants.IS_PRINT_ALL_JUDGE ? 0 : 1);

@@ -42,6 +42,9 @@ namespace DS10
 				forms[i].BackColor = colors[i];
 				forms[i].Parent = mMainForm;
 				forms[i].Bounds = mMainForm.ClientRectangle;
+				// The windows are made now, under the tab strip. A form whose window is only made
+				// when it is first shown comes up over the strip.
+				IntPtr handle = forms[i].Handle;
 
 				mTabButton[i] = new Button();
 				mTabButton[i].Font = font;
@@ -52,7 +55,6 @@ namespace DS10
 				mTabButton[i].Click += new EventHandler(TabButton_Click);
 				this.Controls.Add(mTabButton[i]);
 			}
-			this.BringToFront();
 
 			ShowTab((int)DS10Constants.TAB.TAB1);
 		}
@@ -75,16 +77,18 @@ namespace DS10
 
 			if (index == (int)DS10Constants.TAB.TAB1)
 			{
-				mTab2.Hide();
-				mTab1.Show();
+				mTab2.Visible = false;
+				mTab1.Visible = true;
 				mTab1.InitUserCtrl();
 			}
 			else
 			{
-				mTab1.Hide();
-				mTab2.Show();
+				mTab1.Visible = false;
+				mTab2.Visible = true;
 				mTab2.InitUserCtrl();
 			}
+			// The tab strip stays over the tab forms.
+			this.BringToFront();
 		}
 
 		/// <summary>
