@@ -4,6 +4,7 @@
 // raises PostPaint over the drawing, answers hit tests on the plot, zooms by drag selection and
 // prints into a given rectangle.
 
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using ZedGraph;
@@ -28,9 +29,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint
                 | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             BackColor = Color.White;
-            ChartAreas = new ChartAreaCollection(this);
+            ChartAreas = new ChartElementCollection<ChartArea>(this);
             Legends = new LegendCollection();
-            Series = new SeriesCollection(this);
+            Series = new ChartElementCollection<Series>(this);
             Printing = new PrintingManager(this);
 
             pane.Title.IsVisible = false;
@@ -44,12 +45,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
             pane.Y2Axis.IsVisible = false;
         }
 
-        public ChartAreaCollection ChartAreas { get; }
+        public ChartElementCollection<ChartArea> ChartAreas { get; }
 
         /// <summary>Kept only: no legend is drawn.</summary>
         public LegendCollection Legends { get; }
 
-        public SeriesCollection Series { get; }
+        public ChartElementCollection<Series> Series { get; }
 
         public PrintingManager Printing { get; }
 
@@ -307,5 +308,49 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public ChartElementType ChartElementType { get; }
 
         public ChartArea ChartArea { get; }
+    }
+
+    /// <summary>An area or a series of a chart.</summary>
+    public abstract class ChartElement
+    {
+        internal Chart Chart;
+    }
+
+    /// <summary>The chart's areas (the first one is drawn) or its series (drawn in order); a
+    /// change repaints the chart.</summary>
+    public class ChartElementCollection<T> : Collection<T> where T : ChartElement
+    {
+        private readonly Chart chart;
+
+        internal ChartElementCollection(Chart chart)
+        {
+            this.chart = chart;
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            item.Chart = chart;
+            base.InsertItem(index, item);
+            chart.Changed();
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            item.Chart = chart;
+            base.SetItem(index, item);
+            chart.Changed();
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            chart.Changed();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            chart.Changed();
+        }
     }
 }

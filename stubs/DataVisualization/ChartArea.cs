@@ -3,20 +3,18 @@
 // A chart area (its axes, plot position, back colour and selection cursors) and the collection
 // of chart areas.
 
-using System.Collections.ObjectModel;
 using System.Drawing;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
     /// <summary>The area of the chart that holds the axes and the plot.</summary>
-    public class ChartArea
+    public class ChartArea : ChartElement
     {
         // The area fills the chart less this fraction of its size on each side.
         private const float AreaMargin = 0.03f;
 
         private Color backColor = Color.Empty;
 
-        internal Chart Chart;
 
         public ChartArea()
         {
@@ -141,42 +139,5 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         /// <summary>Kept only: there are no scroll bars.</summary>
         public bool AutoScroll { get; set; } = true;
-    }
-
-    /// <summary>The chart's areas; the first one is drawn.</summary>
-    public class ChartAreaCollection : Collection<ChartArea>
-    {
-        private readonly Chart chart;
-
-        internal ChartAreaCollection(Chart chart)
-        {
-            this.chart = chart;
-        }
-
-        protected override void InsertItem(int index, ChartArea item)
-        {
-            item.Chart = chart;
-            base.InsertItem(index, item);
-            chart.Changed();
-        }
-
-        protected override void SetItem(int index, ChartArea item)
-        {
-            item.Chart = chart;
-            base.SetItem(index, item);
-            chart.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            chart.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            chart.Changed();
-        }
     }
 }

@@ -8,12 +8,11 @@ using System.Drawing;
 namespace System.Windows.Forms.DataVisualization.Charting
 {
     /// <summary>A named line of points drawn in the chart area.</summary>
-    public class Series
+    public class Series : ChartElement
     {
         private SeriesChartType chartType = SeriesChartType.Line;
         private Color color = Color.Empty;
 
-        internal Chart Chart;
 
         public Series()
         {
@@ -119,43 +118,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             base.ClearItems();
             series.Changed();
-        }
-    }
-
-    /// <summary>The chart's series, drawn in this order.</summary>
-    public class SeriesCollection : Collection<Series>
-    {
-        private readonly Chart chart;
-
-        internal SeriesCollection(Chart chart)
-        {
-            this.chart = chart;
-        }
-
-        protected override void InsertItem(int index, Series item)
-        {
-            item.Chart = chart;
-            base.InsertItem(index, item);
-            chart.Changed();
-        }
-
-        protected override void SetItem(int index, Series item)
-        {
-            item.Chart = chart;
-            base.SetItem(index, item);
-            chart.Changed();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            base.RemoveItem(index);
-            chart.Changed();
-        }
-
-        protected override void ClearItems()
-        {
-            base.ClearItems();
-            chart.Changed();
         }
     }
 
