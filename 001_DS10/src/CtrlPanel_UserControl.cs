@@ -50,9 +50,6 @@ namespace DS10
 				mButton[i].Click += handler[i];
 				this.Controls.Add(mButton[i]);
 			}
-			// Set before the panel is first shown: under Mono a button hidden after it has been
-			// painted leaves its face on the panel.
-			mButton[6].Visible = DS10Constants.IS_DUAL_GRAPH_USE;
 		}
 
 		/// <summary>
@@ -60,6 +57,11 @@ namespace DS10
 		/// </summary>
 		public void InitUserCtrl()
 		{
+			// Without the setting the comparison is closed too.
+			if (!DS10Constants.IS_DUAL_GRAPH_USE)
+			{
+				DS10Constants.IS_DUAL_GRAPH = false;
+			}
 			mButton[6].Visible = DS10Constants.IS_DUAL_GRAPH_USE;
 		}
 

@@ -55,6 +55,22 @@ namespace DS10
 			numericUpDown1.Value = DS10Constants.GetPodNo_Index() + 1;
 			checkBox_AllJudge.Checked = DS10Constants.IS_PRINT_ALL_JUDGE;
 			mParent.ChangeMeasureListView(DS10Constants.IS_PRINT_ALL_JUDGE ? 0 : 1);
+
+			// Tab 1 has just been laid out anew, so the comparison or per-stage view shown before
+			// is set up again.
+			if (DS10Constants.IS_DUAL_GRAPH)
+			{
+				mParent.StartDualGraph(true);
+				mParent.DisplayDualGraph();
+			}
+			else
+			{
+				checkBox_EachGraph.Enabled = true;
+				if (IsEachGraph())
+				{
+					mParent.DrawEachGraph();
+				}
+			}
 		}
 
 		private void numericUpDown1_ValueChanged(object sender, EventArgs e)
@@ -73,6 +89,12 @@ namespace DS10
 			}
 
 			DS10Constants.SetPodNo_Index(index - 1);
+			// Without a measurement only the lists change; the graph has nothing to scale.
+			if (DS10Constants.GetRcvDataSize() < 1)
+			{
+				mParent.InitUserCtrl();
+				return;
+			}
 			mParent.UpDateListView();
 			if (IsEachGraph())
 			{
@@ -100,7 +122,19 @@ namespace DS10
 			DS10Constants.IS_PRINT_ALL_JUDGE = checkBox_AllJudge.Checked;
 			mParent.ChangeMeasureListView(checkBox_AllJudge.Checked ? 0 : 1);
 			// The graph's verdict is hidden while all pots are listed.
-			mParent.Invalidate(true);
+			InvalidateAll(mParent);
+		}
+
+		/// <summary>
+		/// Under Mono, Invalidate(true) does not reach the chart and the list header further down.
+		/// </summary>
+		private static void InvalidateAll(Control control)
+		{
+			control.Invalidate();
+			foreach (Control child in control.Controls)
+			{
+				InvalidateAll(child);
+			}
 		}
 
 		public bool IsEachGraph()

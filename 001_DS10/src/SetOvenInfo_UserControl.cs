@@ -53,7 +53,7 @@ namespace DS10
 				lv.Font = font2;
 			}
 
-			listView1.Columns.Add("", 150, HorizontalAlignment.Left);
+			listView1.Columns.Add("", 130, HorizontalAlignment.Left);
 			listView1.Columns.Add("", 120, HorizontalAlignment.Center);
 			listView1.HeaderStyle = ColumnHeaderStyle.None;
 

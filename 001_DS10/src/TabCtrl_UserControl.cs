@@ -42,9 +42,6 @@ namespace DS10
 				forms[i].BackColor = colors[i];
 				forms[i].Parent = mMainForm;
 				forms[i].Bounds = mMainForm.ClientRectangle;
-				// The windows are made now, under the tab strip. A form whose window is only made
-				// when it is first shown comes up over the strip.
-				IntPtr handle = forms[i].Handle;
 
 				mTabButton[i] = new Button();
 				mTabButton[i].Font = font;
@@ -54,6 +51,17 @@ namespace DS10
 				mTabButton[i].Bounds = new Rectangle(DS10Constants.TAB_WIDTH * i, 0, DS10Constants.TAB_WIDTH, DS10Constants.TAB_HEIGHT);
 				mTabButton[i].Click += new EventHandler(TabButton_Click);
 				this.Controls.Add(mTabButton[i]);
+			}
+
+			// Laid out before their windows are made: under Mono, a control whose border style
+			// changes after it has a window leaves the old window's contents on screen.
+			mTab1.InitUserCtrl();
+			mTab2.InitUserCtrl();
+			// The windows are made now, under the tab strip. A form whose window is only made when
+			// it is first shown comes up over the strip.
+			foreach (Form form in forms)
+			{
+				IntPtr handle = form.Handle;
 			}
 
 			ShowTab((int)DS10Constants.TAB.TAB1);
