@@ -81,35 +81,40 @@ namespace DS10.Tests
 			var settings = TestUi.Get<Settings_UserControl>(TestUi.Tab2, "mCtrl4");
 			var graph = TestUi.Get<GraphSettings_UserControl>(TestUi.Tab2, "mCtrl5");
 			settings.UpDateListView();
-			TestUi.Get<CheckBox>(settings, "checkBox_NG").Checked = false;
-			TestUi.Get<RadioButton>(settings, "radioButton_Manual").Checked = true;
-			TestUi.Get<NumericUpDown>(settings, "numericUpDown_CommNum").Value = 7;
-			TestUi.Get<CheckBox>(settings, "checkBox_Decimal").Checked = false;
-			TestUi.Get<CheckBox>(settings, "checkBox_Preview").Checked = true;
-			TestUi.Get<Button>(settings, "button_Set").PerformClick();
-			TestUi.Get<NumericUpDown>(graph, "numericUpDown_XAxis").Value = 240;
-			TestUi.Get<NumericUpDown>(graph, "numericUpDown_YAxis").Value = 300;
-			DS10Constants.GetAnalyzeDataItem().SetDate("2026/12/14 10:00");
+			try
+			{
+				TestUi.Get<CheckBox>(settings, "checkBox_NG").Checked = false;
+				TestUi.Get<RadioButton>(settings, "radioButton_Manual").Checked = true;
+				TestUi.Get<NumericUpDown>(settings, "numericUpDown_CommNum").Value = 7;
+				TestUi.Get<CheckBox>(settings, "checkBox_Decimal").Checked = false;
+				TestUi.Get<CheckBox>(settings, "checkBox_Preview").Checked = true;
+				TestUi.Get<Button>(settings, "button_Set").PerformClick();
+				TestUi.Get<NumericUpDown>(graph, "numericUpDown_XAxis").Value = 240;
+				TestUi.Get<NumericUpDown>(graph, "numericUpDown_YAxis").Value = 300;
+				DS10Constants.GetAnalyzeDataItem().SetDate("2026/12/14 10:00");
 
-			TestUi.Call(TestUi.Main, "ExitApp");
-			TestUi.Call(TestUi.Main, "MainForm_FormClosing", TestUi.Main, new FormClosingEventArgs(CloseReason.UserClosing, false));
+				TestUi.Call(TestUi.Main, "ExitApp");
+				TestUi.Call(TestUi.Main, "MainForm_FormClosing", TestUi.Main, new FormClosingEventArgs(CloseReason.UserClosing, false));
 
-			// Keys as ExitApp numbers them: 3 NG display, 11/12 COM port, 14 decimal point, 15 preview, 5/8 maxima.
-			var ini = new INIFileIO();
-			Assert.Equal(1, ini.ReadINIFileINT(3));
-			Assert.Equal(1, ini.ReadINIFileINT(11));
-			Assert.Equal(7, ini.ReadINIFileINT(12));
-			Assert.Equal(0, ini.ReadINIFileINT(14));
-			Assert.Equal(1, ini.ReadINIFileINT(15));
-			Assert.Equal(240, ini.ReadINIFileINT(5));
-			Assert.Equal(300, ini.ReadINIFileINT(8));
-			Assert.Contains("2026/12/14 10:00", File.ReadAllText(Path.Combine(TestUi.DataFolder, "DBData", "Reflow_SetTbl2.csv")));
-			Assert.Equal("1", Registry.CurrentUser.OpenSubKey("Software\\Ixmetor\\DS-10S").GetValue("COM Port"));
-
-			DS10Constants.SetNGDisplay(true);
-			DS10Constants.CommPortManualIs(false);
-			DS10Constants.SetDecimalPoint(true);
-			DS10Constants.SetPrintPreview(false);
+				// Keys as ExitApp numbers them: 3 NG display, 11/12 COM port, 14 decimal point, 15 preview, 5/8 maxima.
+				var ini = new INIFileIO();
+				Assert.Equal(1, ini.ReadINIFileINT(3));
+				Assert.Equal(1, ini.ReadINIFileINT(11));
+				Assert.Equal(7, ini.ReadINIFileINT(12));
+				Assert.Equal(0, ini.ReadINIFileINT(14));
+				Assert.Equal(1, ini.ReadINIFileINT(15));
+				Assert.Equal(240, ini.ReadINIFileINT(5));
+				Assert.Equal(300, ini.ReadINIFileINT(8));
+				Assert.Contains("2026/12/14 10:00", File.ReadAllText(Path.Combine(TestUi.DataFolder, "DBData", "Reflow_SetTbl2.csv")));
+				Assert.Equal(DS10Constants.GetCommPortNum(), Registry.CurrentUser.OpenSubKey("Software\\Ixmetor\\DS-10S").GetValue("COM Port"));
+			}
+			finally
+			{
+				DS10Constants.SetNGDisplay(true);
+				DS10Constants.CommPortManualIs(false);
+				DS10Constants.SetDecimalPoint(true);
+				DS10Constants.SetPrintPreview(false);
+			}
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -88,9 +90,15 @@ namespace DS10.Tests
 		}
 
 		/// <summary>
+		/// The page that the last print preview answered by Answering showed.
+		/// </summary>
+		public static Bitmap PreviewPage;
+
+		/// <summary>
 		/// Runs a job that opens modal windows and answers each as a user would: a file dialog gets
-		/// fileName and its Open or Save button, any other window (a message box) is closed.
-		/// Returns the text of each message box answered, in order.
+		/// fileName and its Open or Save button, a print dialog its OK button, a print preview is
+		/// closed once it has drawn its page (kept in PreviewPage), any other window (a message
+		/// box) is closed. Returns the text of each message box answered, in order.
 		/// </summary>
 		public static List<string> Answering(Action job, string fileName = null)
 		{
@@ -104,6 +112,16 @@ namespace DS10.Tests
 				{
 					return;
 				}
+				if (dialog is PrintPreviewDialog)
+				{
+					var pages = Get<PreviewPageInfo[]>(dialog.Controls.OfType<PrintPreviewControl>().Single(), "page_infos");
+					if (pages != null)
+					{
+						PreviewPage = new Bitmap(pages[0].Image);
+						dialog.Close();
+					}
+					return;
+				}
 				Button accept = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open" || b.Text == "Save");
 				if (accept != null)
 				{
@@ -112,6 +130,11 @@ namespace DS10.Tests
 					return;
 				}
 				FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (text == null && dialog.AcceptButton is Button ok && ok.Text == "OK")
+				{
+					ok.PerformClick();
+					return;
+				}
 				messages.Add(text == null ? dialog.Text : (string)text.GetValue(dialog));
 				dialog.Close();
 			};
