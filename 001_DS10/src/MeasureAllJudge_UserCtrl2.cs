@@ -37,8 +37,6 @@ namespace DS10
 
 			listView1.Columns.Add("", LIST_WIDTH[0], HorizontalAlignment.Left);
 			listView1.Columns.Add("", LIST_WIDTH[1], HorizontalAlignment.Center);
-
-			UpDateListView();
 		}
 
 		public void InitUserCtrl()

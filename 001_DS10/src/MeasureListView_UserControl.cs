@@ -60,8 +60,6 @@ namespace DS10
 			listView1.Columns.Add(Properties.Resources.MeasureListView_ListTitle1, LIST_WIDTH[0], HorizontalAlignment.Left);
 			listView1.Columns.Add(Properties.Resources.MeasureListView_ListTitle2, LIST_WIDTH[1], HorizontalAlignment.Center);
 			listView1.Columns.Add(Properties.Resources.MeasureListView_ListTitle3, LIST_WIDTH[2], HorizontalAlignment.Center);
-
-			UpDateListView_DS10M();
 		}
 
 		public void InitUserCtrl()

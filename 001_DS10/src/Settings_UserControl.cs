@@ -15,7 +15,6 @@ namespace DS10
 		{
 			InitializeComponent();
 			InitCtrl();
-			UpDateListView();
 		}
 
 		/// <summary>
