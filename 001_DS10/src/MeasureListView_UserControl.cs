@@ -115,6 +115,19 @@ namespace DS10
 		}
 
 		/// <summary>
+		/// Mono shows a list filled while it was hidden with a blank header, so it is filled again
+		/// when it is shown.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (Visible)
+			{
+				UpDateListView_DS10M();
+			}
+		}
+
+		/// <summary>
 		/// Dip time and the items from X speed on are stored in tenths, so they are judged through
 		/// ChangeJudgeValueXYAxis, the same as the printed report does.
 		/// </summary>
