@@ -43,6 +43,24 @@ namespace DS10.Tests
 		}
 
 		[Fact]
+		public void JapaneseAndChineseShowTheirOwnTexts()
+		{
+			var panel = TestUi.Get<CtrlPanel_UserControl>(TestUi.Tab1, "mCtrl2");
+			DS10Constants.SetRcvDataSize(0);
+			try
+			{
+				TestUi.Main.ChangeLang(1);
+				Assert.Equal(new[] { "保存する測定データがありません。" }, TestUi.Answering(() => Click(panel, 2)));
+				TestUi.Main.ChangeLang(2);
+				Assert.Equal(new[] { "没有可保存的测量数据。" }, TestUi.Answering(() => Click(panel, 2)));
+			}
+			finally
+			{
+				TestUi.Main.ChangeLang(0);
+			}
+		}
+
+		[Fact]
 		public void SaveWritesTheMeasurementFileLayout()
 		{
 			string path = TestUi.SavedMeasurement(30);
