@@ -174,14 +174,14 @@ namespace DS10
             if (!mPort.IsOpen) return (false);
             DateTime dt = DateTime.Now;
             // Polls every 10 ms until num bytes are buffered. It returns false once 'to'
-            // milliseconds pass. A stop request ends the wait early, and the read that follows
-            // then takes whatever bytes are already buffered.
+            // milliseconds pass, or at once on a stop request, since a read with nothing buffered
+            // would wait for the device with no time-out.
             while (sp.BytesToRead < num)
             {
                 if ((DateTime.Now - dt).TotalMilliseconds > to) return (false);
                 Thread.Sleep(10);
                 if (DS10Constants.IsCommPortStop())
-                    break;
+                    return (false);
             }
             // SerialPort.Read may return fewer than num bytes. Only a result of zero or less is
             // treated as a failure.
@@ -192,7 +192,8 @@ namespace DS10
 
         /// <summary>
         /// Same wait as CommRead, but on timeout it takes whatever is buffered and returns that
-        /// count, which may be 0. There is no check for a stop request.
+        /// count, which may be 0. There is no check for a stop request. With nothing buffered no
+        /// read is made, since under Mono a read of 0 bytes waits for data.
         /// </summary>
         private int CommReadEx(SerialPort sp, ref byte[] Res, int offset, int num, int to)
         {
@@ -203,7 +204,8 @@ namespace DS10
                 if ((DateTime.Now - dt).TotalMilliseconds > to)
                 {
                     num = sp.BytesToRead;
-                    sp.Read(Res, offset, num);
+                    if (num > 0)
+                        sp.Read(Res, offset, num);
                     return (num);
                 }
                 Thread.Sleep(10);
@@ -279,7 +281,7 @@ namespace DS10
                 Console.WriteLine("bbp = " + i.ToString());
                 if ((RcvBuff[i + 0] == 0xFF) && (RcvBuff[i + 1] == 0xFF))
                 {
-                    for (int j=0;j<(i / 2);j++)
+                    for (int j=0;j<(i / 2) / 3;j++)
                     {
                         // Records are decoded from offset 0 with a 6-byte stride, using
                         // little-endian order as BitConverter does on Windows.
@@ -411,7 +413,11 @@ namespace DS10
             // moves the progress value forward by one.
             for (int i = 0; i < (iBuffBytes / 2); i += 2)
             {
-                CommRead(mPort, ref RcvBuff, i, 2, 1000);
+                // A read that fails (the device fell silent, or a stop request) ends the transfer.
+                if (CommRead(mPort, ref RcvBuff, i, 2, 1000) == false)
+                {
+                    break;
+                }
                 if ((RcvBuff[i + 0] == 0xFF) && (RcvBuff[i + 1] == 0xFF))
                 {
                     // The terminator bytes are cleared so the last record is not decoded with FF
@@ -460,7 +466,8 @@ namespace DS10
             strDate = rcvDate.ToString();
             DS10Constants.GetAnalyzeDataItem().SetDate(strDate);
 
-            return true;
+            // Without the end marker (a stop or a failed read) nothing was received.
+            return (iRcvSize > 0);
         }
 
         /// <summary>
@@ -496,13 +503,15 @@ namespace DS10
 
             mPort.Write(ack, 0, 4);
             string line = string.Empty;
+            // A device that does not end the line ends the wait after a second (TimeoutException).
+            mPort.ReadTimeout = 1000;
             try
             {
                 // ステータス情報をラインから取得する.
                 line = mPort.ReadLine();
                 Console.WriteLine(line);
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
                 line = "0";
                 MessageBox.Show(e.Message);
@@ -725,10 +734,15 @@ namespace DS10
             while (loopC)
             {
                 memset(ref RcvBuff, 0x00, iBuffBytes);
-                // A timeout returns only the bytes already received. If the device goes silent
-                // before sending FF FF, this loop does not end.
+                // A timeout returns only the bytes already received. A device that falls silent
+                // before sending FF FF gives no bytes, and that ends the reception as failed.
                 iRcvBytes = CommReadEx(mPort, ref RcvBuff, 0, iBuffBytes, 1000);
                 Console.WriteLine("RcvNo = {0}",iRcvBufOffs);
+                if (iRcvBytes == 0)
+                {
+                    mPort.Close();
+                    return false;
+                }
 
                 for (int i = 0; i < iRcvBytes; )
                 {

@@ -50,9 +50,18 @@ namespace DS10.Tests
 				Assert.True(File.Exists("/dev/ttyUSB9"), "the ds10-unit stand-in did not start");
 			}
 
+			/// <summary>
+			/// The unit falls silent: it sends nothing more but its port stays open.
+			/// </summary>
+			public void Stop()
+			{
+				Process.Start("kill", "-STOP " + mProcess.Id).WaitForExit();
+			}
+
 			public void Dispose()
 			{
 				// SIGTERM, so it removes its links.
+				Process.Start("kill", "-CONT " + mProcess.Id).WaitForExit();
 				Process.Start("kill", mProcess.Id.ToString()).WaitForExit();
 				mProcess.WaitForExit(5000);
 			}
@@ -69,9 +78,9 @@ namespace DS10.Tests
 
 		/// <summary>
 		/// Receive as the button starts it, waiting for the progress window to close; returns the
-		/// messages shown.
+		/// messages shown. During the wait, tick is called every 20 ms.
 		/// </summary>
-		static string[] Receive()
+		static string[] Receive(Action tick = null)
 		{
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			return TestUi.Answering(() =>
@@ -82,8 +91,31 @@ namespace DS10.Tests
 				{
 					Application.DoEvents();
 					Thread.Sleep(20);
+					if (tick != null)
+					{
+						tick();
+					}
 				}
 			}).ToArray();
+		}
+
+		/// <summary>
+		/// A job of the unit's link run off the window's thread, as Receive runs it; false when it
+		/// has not ended within 10 s.
+		/// </summary>
+		static bool Ends(Func<object> job, out object result)
+		{
+			var task = System.Threading.Tasks.Task.Run(job);
+			TestUi.Answering(() =>
+			{
+				for (int i = 0; i < 500 && !task.IsCompleted; i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(20);
+				}
+			});
+			result = task.IsCompleted ? task.Result : null;
+			return task.IsCompleted;
 		}
 
 		[Fact]
@@ -136,6 +168,63 @@ namespace DS10.Tests
 			finally
 			{
 				DS10Constants.CommPortManualIs(false);
+			}
+		}
+
+		[Fact]
+		public void AUnitThatFallsSilentEndsTheReception()
+		{
+			string file = UnitFile(3000);
+			TestUi.Measurement(5);
+			// Silent in mid-transfer: the reception ends as failed.
+			using (var unit = new Unit(file))
+			{
+				bool stopped = false;
+				Assert.Equal(new[] { "The measurement could not be received." }, Receive(() =>
+				{
+					if (!stopped && DS10Constants.GetProgressValue() > 500)
+					{
+						unit.Stop();
+						stopped = true;
+					}
+				}));
+				Assert.Equal(0, DS10Constants.GetRcvDataSize());
+			}
+			// The unit's link used directly.
+			ComDS10 com = TestUi.Get<ComDS10>(TestUi.Main, "mCom");
+			string port = "/dev/ttyUSB9";
+			object result;
+			// Abort while the silent unit is awaited.
+			using (var unit = new Unit(file))
+			{
+				unit.Stop();
+				Assert.True(com.DS10Open(ref port));
+				var line = TestUi.Get<System.IO.Ports.SerialPort>(com, "mPort");
+				DS10Constants.CommPortStopIs(true);
+				Assert.True(Ends(() => TestUi.Call(com, "CommRead", line, new byte[2], 0, 2, 1000), out result), "the read went on after Abort");
+				Assert.False((bool)result);
+				DS10Constants.CommPortStopIs(false);
+				line.Close();
+			}
+			// No end of line to the status request.
+			using (var unit = new Unit(file))
+			{
+				unit.Stop();
+				Assert.True(com.DS10Open(ref port));
+				Assert.True(Ends(() => TestUi.Call(com, "SendCmdBAndRcvData"), out result), "the status line was awaited for ever");
+				Assert.False((bool)result);
+				TestUi.Get<System.IO.Ports.SerialPort>(com, "mPort").Close();
+			}
+			// Silent in mid-transfer, through the unit's other download.
+			using (var unit = new Unit(file))
+			{
+				Assert.True(com.DS10Open(ref port));
+				Assert.True(Ends(() =>
+				{
+					System.Threading.Tasks.Task.Delay(1500).ContinueWith(_ => unit.Stop());
+					return TestUi.Call(com, "DataReceptionPF", port);
+				}, out result), "the download was awaited for ever");
+				Assert.False((bool)result);
 			}
 		}
 
