@@ -161,8 +161,8 @@ namespace DS10
 
             string[] strValue = new string[DS10.AnalyzeDataItem.LIST_ITEM_NO];
             // Split returns a new array, so the length depends on the line and not on
-            // LIST_ITEM_NO. setItem then indexes up to LIST_ITEM_NO-1 and throws if the line has
-            // fewer fields.
+            // LIST_ITEM_NO. A line with fewer fields is padded below with unset (null) items, since
+            // setItem indexes up to LIST_ITEM_NO-1.
             strValue = strLine.Split(DS10Constants.DELIMITER);
 
             //浸積時間の小数点を補正
@@ -183,6 +183,8 @@ namespace DS10
             }
 
             //一つめのPODにコピー
+            if (strValue.Length < DS10.AnalyzeDataItem.LIST_ITEM_NO)
+                Array.Resize(ref strValue, DS10.AnalyzeDataItem.LIST_ITEM_NO);
             setItem(0, strValue);
 
             // This reuses the array that setItem just copied into pod 0. That is possible because

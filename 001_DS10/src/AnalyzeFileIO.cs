@@ -226,6 +226,12 @@ namespace DS10
             {
                 MessageBox.Show(strExceptionMessage);
             }
+            // A parse that throws leaves the columns and part of the rows in the table. It is
+            // emptied, so that the caller's retry reads into it afresh.
+            if (!bRes)
+            {
+                dataTbl.Reset();
+            }
 
             return bRes;
         }
@@ -263,14 +269,16 @@ namespace DS10
             {
                 sw = new StreamWriter(fileName, false, Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
                 if (sw != null)
                 {
                     sw.Close();
                 }
+                // The file cannot be created: the error is shown and no default is written.
+                MessageBox.Show(ex.Message);
+                return;
             }
-            // If opening the writer failed, sw is still null here and this call throws.
             sw.WriteLine(sHeader);
 
             // Default fields are ID, Title, Value, Range, RangeType (0 = ±) and Unit. Example:
@@ -837,12 +845,15 @@ namespace DS10
             {
                 sw = new StreamWriter(fileName, false, Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
                 if (null != sw)
                 {
                     sw.Close();
                 }
+                // The file cannot be created: the error is shown and no default is written.
+                MessageBox.Show(ex.Message);
+                return;
             }
             sw.WriteLine(sHeader);
 
@@ -1168,12 +1179,15 @@ namespace DS10
             {
                 sw = new StreamWriter(fileName, false, Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
                 if (null != sw)
                 {
                     sw.Close();
                 }
+                // The file cannot be created: the error is shown and no default is written.
+                MessageBox.Show(ex.Message);
+                return;
             }
             sw.WriteLine(sHeader);
 
@@ -1451,14 +1465,16 @@ namespace DS10
             {
                 sw = new StreamWriter(fileName, false, Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
                 if (sw != null)
                 {
                     sw.Close();
                 }
+                // The file cannot be created: the error is shown and no default is written.
+                MessageBox.Show(ex.Message);
+                return;
             }
-            // If opening the writer failed, sw is still null here and this call throws.
             sw.WriteLine(sHeader);
 
             string strTemp = string.Empty;
@@ -1608,11 +1624,8 @@ namespace DS10
 
                 paramArray = lineWord.Split(DS10Constants.DELIMITER);
 
-                if (i == 0)
-                {
-                    // Only the first pod's line goes through the dip-time scaling.
-                    CheckDipTime(paramArray);
-                }
+                // Every pod's line goes through the dip-time scaling.
+                CheckDipTime(paramArray);
                 CheckDeimalPoint(paramArray);
                 // The order matters: setItem receives the fields after the dip-time and decimal
                 // conversions have changed them in place.
@@ -1639,8 +1652,7 @@ namespace DS10
             double dip = DS10Constants.getStringToDouble(dipTime);
 
             // A dip time written with a decimal point is scaled by ten. Example: "2.5" becomes
-            // "25". Values without a dot are left as they are. The caller applies this only to the
-            // first data line.
+            // "25". Values without a dot are left as they are.
             strArray[1] = String.Format("{0}", dip*10);
         }
 
@@ -1710,9 +1722,7 @@ namespace DS10
 
         public bool saveDS10M_AnaluzeData_DS10S(string fileName)
         {
-            string saveStr = "[DS10M_ANALYZE_SET]";
-            // No line break follows the title, so the first data row continues on the same line in
-            // the file.
+            string saveStr = "[DS10M_ANALYZE_SET]\r\n";
             if (!SaveText(false, fileName, saveStr))
             {
                 return false;
@@ -1723,7 +1733,7 @@ namespace DS10
                 return false;
             }
 
-            saveStr = "[DS10M_MEASURE_ANALYZE_DATA]";
+            saveStr = "[DS10M_MEASURE_ANALYZE_DATA]\r\n";
             if (!SaveText(false, fileName, saveStr))
             {
                 return false;
@@ -1740,7 +1750,7 @@ namespace DS10
         public bool saveDS10M_AnaluzeData_DS10S(StringBuilder sb)
         {
             string saveStr = "[DS10M_ANALYZE_SET]";
-            // The title is on its own line here, unlike the file variant without CRLF.
+            // The title is on its own line here, as in the file variant.
             sb.AppendLine(saveStr);
 
             if (!saveDS10M_AnaluzeSet_DS10S(sb))

@@ -43,13 +43,14 @@ namespace DS10
 		/// <param name="endIndex">終点</param>
 		public void Set( int type, int startIndex, int endIndex )
 		{
-			// 始点が終点以上だったら格納しない。
+			// A start at or after the end is stored as a stage of no length, since every item holds
+			// a pot and stage position and a skipped one would shift all the items after it.
 			if( startIndex >= endIndex )
 			{
-				return;
+				endIndex = startIndex;
 			}
 
-			// A stored item always has StartIndex below EndIndex.
+			// A stored item always has StartIndex at or below EndIndex.
 			EachGraphItem item = new EachGraphItem();
 			item.DipType = type;
 			item.StartIndex = startIndex;

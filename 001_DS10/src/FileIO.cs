@@ -74,113 +74,115 @@ namespace DS10
                 return false;
 
             string line = string.Empty;
-            StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8"));
-
-            /* ヘッダ情報 */
-            // ファイルのバージョン情報
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            // getFileVer gives 0 for a first line that is not an integer, so such files end up in
-            // the ErrorMessage4 branch below.
-            int fileVer = getFileVer(line);
-            if (fileVer < 10)
+            using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8")))
             {
-                // Version 2 gets its own message. Every other version below 10 shares
-                // ErrorMessage4.
-                if (fileVer == 2)
-                    MessageBox.Show(Properties.Resources.ErrorMessage7);
-                else
-                    MessageBox.Show(Properties.Resources.ErrorMessage4);
 
-                sr.Close();
-                return false;
-            }
-
-            // サンプリング時間
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            if (fileVer < 10)
-                return false;
-
-            // FILE_VER is set only after the version passes the check. int.Parse throws
-            // FormatException on a non-numeric sampling time.
-            DS10Constants.FILE_VER = fileVer;
-            DS10Constants.SetSamplingTime(int.Parse(line));
-
-            // 収録データ件数
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            // The row loop writes columns 0 to PFDNum-1 of the receive buffer, so that buffer must
-            // hold at least PFDNum columns.
-            int PFDNum = int.Parse(line);
-            DS10Constants.SetRcvDataSize(PFDNum);
-
-            // 改行のみ行
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            /* 測定ヘッダ情報 00=測定開始日, 01=規格値CH1, 02=規格値CH2, 03=規格値CH3, 04=規格値CH4, 05,06（旧 09, 10)=閾値 */
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            // 規格値を取り込む
-            AnalyzeDataItem item = DS10Constants.GetAnalyzeDataItem();
-            // Files saved by this class carry version 100, so this inline parse runs only for
-            // versions 10 to 99. For 100 and up the settings come from item.ReadFile after the
-            // rows.
-            if (DS10Constants.FILE_VER < 100)
-                item.ReadAnalyzeData_DS10S(line);
-
-            /* センサ1, 2, 3, 4のデータを読む */
-            // ヘッダ
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            UInt16[,] buff = null;
-            buff = DS10Constants.GetRcvBuff_PF();
-
-            char[] delim = new char[] { DS10Constants.DELIMITER };
-
-            // A missing line fails the read. A blank line ends it early and leaves the remaining
-            // buffer columns unchanged.
-            for (int i = 0; i < PFDNum; i++)
-            {
+                /* ヘッダ情報 */
+                // ファイルのバージョン情報
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                if (line.Length <= 0)
-                    break;
-
-                // Field 0 is the time. It is skipped because the time is rebuilt from the sampling
-                // interval on save.
-                string[] dataItem = line.Split(delim);
-
-                // Values are stored as tenths in UInt16, e.g. "12.3" becomes 123. The cast
-                // truncates toward zero.
-                buff[0, i] = (UInt16)(double.Parse(dataItem[1]) * 10);
-                buff[1, i] = (UInt16)(double.Parse(dataItem[2]) * 10);
-                // Channels 3 and 4 go through CheckTimeData. Channels 1 and 2 do not.
-                buff[2, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[3]) * 10));
-                // A row with only three channel fields gets 0 for channel 4.
-                if (dataItem.Length > 4)
+                // getFileVer gives 0 for a first line that is not an integer, so such files end up in
+                // the ErrorMessage4 branch below.
+                int fileVer = getFileVer(line);
+                if (fileVer < 10)
                 {
-                    buff[3, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[4]) * 10));
-                }
-                else
-                    buff[3, i] = 0;
-            }
+                    // Version 2 gets its own message. Every other version below 10 shares
+                    // ErrorMessage4.
+                    if (fileVer == 2)
+                        MessageBox.Show(Properties.Resources.ErrorMessage7);
+                    else
+                        MessageBox.Show(Properties.Resources.ErrorMessage4);
 
-            sr.Close();
-
-            // FILE_VER is at least 10 here, so the settings are always re-read from the same file.
-            // A failure there fails the whole read even though the rows are already in the buffer.
-            if (DS10Constants.FILE_VER > 1)
-            {
-                if (!item.ReadFile(fileName))
+                    sr.Close();
                     return false;
+                }
+
+                // サンプリング時間
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                if (fileVer < 10)
+                    return false;
+
+                // FILE_VER is set only after the version passes the check. int.Parse throws
+                // FormatException on a non-numeric sampling time.
+                DS10Constants.FILE_VER = fileVer;
+                DS10Constants.SetSamplingTime(int.Parse(line));
+
+                // 収録データ件数
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                // The row loop writes columns 0 to PFDNum-1 of the receive buffer, so that buffer must
+                // hold at least PFDNum columns.
+                int PFDNum = int.Parse(line);
+                DS10Constants.SetRcvDataSize(PFDNum);
+
+                // 改行のみ行
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                /* 測定ヘッダ情報 00=測定開始日, 01=規格値CH1, 02=規格値CH2, 03=規格値CH3, 04=規格値CH4, 05,06（旧 09, 10)=閾値 */
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                // 規格値を取り込む
+                AnalyzeDataItem item = DS10Constants.GetAnalyzeDataItem();
+                // Files saved by this class carry version 100, so this inline parse runs only for
+                // versions 10 to 99. For 100 and up the settings come from item.ReadFile after the
+                // rows.
+                if (DS10Constants.FILE_VER < 100)
+                    item.ReadAnalyzeData_DS10S(line);
+
+                /* センサ1, 2, 3, 4のデータを読む */
+                // ヘッダ
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                UInt16[,] buff = null;
+                buff = DS10Constants.GetRcvBuff_PF();
+
+                char[] delim = new char[] { DS10Constants.DELIMITER };
+
+                // A missing line fails the read. A blank line ends it early and leaves the remaining
+                // buffer columns unchanged.
+                for (int i = 0; i < PFDNum; i++)
+                {
+                    if ((line = sr.ReadLine()) is null)
+                        return false;
+
+                    if (line.Length <= 0)
+                        break;
+
+                    // Field 0 is the time. It is skipped because the time is rebuilt from the sampling
+                    // interval on save.
+                    string[] dataItem = line.Split(delim);
+
+                    // Values are stored as tenths in UInt16, e.g. "12.3" becomes 123. The cast
+                    // truncates toward zero.
+                    buff[0, i] = (UInt16)(double.Parse(dataItem[1]) * 10);
+                    buff[1, i] = (UInt16)(double.Parse(dataItem[2]) * 10);
+                    // Channels 3 and 4 go through CheckTimeData. Channels 1 and 2 do not.
+                    buff[2, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[3]) * 10));
+                    // A row with only three channel fields gets 0 for channel 4.
+                    if (dataItem.Length > 4)
+                    {
+                        buff[3, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[4]) * 10));
+                    }
+                    else
+                        buff[3, i] = 0;
+                }
+
+                sr.Close();
+
+                // FILE_VER is at least 10 here, so the settings are always re-read from the same file.
+                // A failure there fails the whole read even though the rows are already in the buffer.
+                if (DS10Constants.FILE_VER > 1)
+                {
+                    if (!item.ReadFile(fileName))
+                        return false;
+                }
             }
 
             return true;
@@ -400,91 +402,93 @@ namespace DS10
                 return false;
 
             string line = string.Empty;
-            StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8"));
-
-            /* ヘッダ情報 */
-            // ファイルのバージョン情報
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            int fileVer = getFileVer(line);
-            if (fileVer < 10)
+            using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8")))
             {
-                if (fileVer == 2)
-                    MessageBox.Show(Properties.Resources.ErrorMessage7);
-                else
-                    MessageBox.Show(Properties.Resources.ErrorMessage4);
 
-                sr.Close();
-                return false;
-            }
-
-            // サンプリング時間
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            if (fileVer < 10)
-                return false;
-
-            DS10Constants.FILE_VER = fileVer;
-            // The sampling time and count go to the comparison set, leaving the primary values as
-            // they were. FILE_VER is shared, so loading a comparison file overwrites it.
-            DS10Constants.SetSamplingTime_DualGraph(int.Parse(line));
-
-            // 収録データ件数
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            int PFDNum = int.Parse(line);
-            DS10Constants.SetRcvDataSize_DualGraph(PFDNum);
-
-            // 改行のみ行
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            /* 測定ヘッダ情報 00=測定開始日, 01=規格値CH1, 02=規格値CH2, 03=規格値CH3, 04=規格値CH4, 05,06（旧 09, 10)=閾値 */
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            // 規格値を取り込む
-            var item = DS10Constants.GetAnalyzeDataItem2();
-            // Called before the rows are read. The primary read has no such step.
-            DS10Constants.ClearRcvBuff_DualGraph();
-            if (DS10Constants.FILE_VER < 100)
-                item.ReadAnalyzeData_DS10S(line);
-
-            /* センサ1, 2, 3, 4のデータを読む */
-            // ヘッダ
-            if ((line = sr.ReadLine()) is null)
-                return false;
-
-            UInt16[,] buff = null;
-            buff = DS10Constants.GetRcvBuff_PF_Dual();
-
-            char[] delim = new char[] { DS10Constants.DELIMITER };
-
-            for (int i = 0; i < PFDNum; i++)
-            {
+                /* ヘッダ情報 */
+                // ファイルのバージョン情報
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                if (line.Length <= 0)
-                    break;
-
-                string[] dataItem = line.Split(delim);
-
-                buff[0, i] = (UInt16)(double.Parse(dataItem[1]) * 10);
-                buff[1, i] = (UInt16)(double.Parse(dataItem[2]) * 10);
-                buff[2, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[3]) * 10));
-                if (dataItem.Length > 4)
+                int fileVer = getFileVer(line);
+                if (fileVer < 10)
                 {
-                    buff[3, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[4]) * 10));
-                }
-                else
-                    buff[3, i] = 0;
-            }
+                    if (fileVer == 2)
+                        MessageBox.Show(Properties.Resources.ErrorMessage7);
+                    else
+                        MessageBox.Show(Properties.Resources.ErrorMessage4);
 
-            sr.Close();
+                    sr.Close();
+                    return false;
+                }
+
+                // サンプリング時間
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                if (fileVer < 10)
+                    return false;
+
+                DS10Constants.FILE_VER = fileVer;
+                // The sampling time and count go to the comparison set, leaving the primary values as
+                // they were. FILE_VER is shared, so loading a comparison file overwrites it.
+                DS10Constants.SetSamplingTime_DualGraph(int.Parse(line));
+
+                // 収録データ件数
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                int PFDNum = int.Parse(line);
+                DS10Constants.SetRcvDataSize_DualGraph(PFDNum);
+
+                // 改行のみ行
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                /* 測定ヘッダ情報 00=測定開始日, 01=規格値CH1, 02=規格値CH2, 03=規格値CH3, 04=規格値CH4, 05,06（旧 09, 10)=閾値 */
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                // 規格値を取り込む
+                var item = DS10Constants.GetAnalyzeDataItem2();
+                // Called before the rows are read. The primary read has no such step.
+                DS10Constants.ClearRcvBuff_DualGraph();
+                if (DS10Constants.FILE_VER < 100)
+                    item.ReadAnalyzeData_DS10S(line);
+
+                /* センサ1, 2, 3, 4のデータを読む */
+                // ヘッダ
+                if ((line = sr.ReadLine()) is null)
+                    return false;
+
+                UInt16[,] buff = null;
+                buff = DS10Constants.GetRcvBuff_PF_Dual();
+
+                char[] delim = new char[] { DS10Constants.DELIMITER };
+
+                for (int i = 0; i < PFDNum; i++)
+                {
+                    if ((line = sr.ReadLine()) is null)
+                        return false;
+
+                    if (line.Length <= 0)
+                        break;
+
+                    string[] dataItem = line.Split(delim);
+
+                    buff[0, i] = (UInt16)(double.Parse(dataItem[1]) * 10);
+                    buff[1, i] = (UInt16)(double.Parse(dataItem[2]) * 10);
+                    buff[2, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[3]) * 10));
+                    if (dataItem.Length > 4)
+                    {
+                        buff[3, i] = DS10Constants.CheckTimeData((UInt16)(double.Parse(dataItem[4]) * 10));
+                    }
+                    else
+                        buff[3, i] = 0;
+                }
+
+                sr.Close();
+            }
 
             // No item.ReadFile step follows here, so for version 100 and up the second settings
             // item is not filled from this file.

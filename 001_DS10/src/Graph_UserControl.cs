@@ -177,6 +177,7 @@ namespace DS10
             }
             g.DrawLine(aPen, (int)mPoint.X, (int)Area_Y1, (int)mPoint.X, (int)Area_Y2);
             g.DrawLine(aPen, (int)Area_X1, (int)mPoint.Y, (int)Area_X2, (int)mPoint.Y);
+            aPen.Dispose();
 
         }
 
@@ -238,6 +239,8 @@ namespace DS10
                 colorBrush = new SolidBrush(Color.DarkSlateGray);
             }
             graphics.DrawString(str, font, colorBrush, point);
+            font.Dispose();
+            colorBrush.Dispose();
 
         }
         /// <summary>
@@ -609,7 +612,7 @@ namespace DS10
             {
                 var p = System.Windows.Forms.Cursor.Position;
                
-                System.Drawing.Point point = this.PointToClient(p);
+                System.Drawing.Point point = this.Prof.PointToClient(p);
                 System.Drawing.Point p2 = new System.Drawing.Point(point.X, point.Y);
                 contextMenuStrip1.Show(this.Prof, p2);
 

@@ -220,7 +220,7 @@ namespace DS10
             {
                nLang = 1;   //和文
             }
-            else if (Lang == "zh - CHS")
+            else if (Lang == "zh-CN")
             {
                 nLang = 2;  //中文
             }

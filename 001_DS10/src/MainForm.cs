@@ -320,11 +320,13 @@ namespace DS10
 			catch
 			{ }
 
-			// A missing registry value defaults to port 1.
+			// A missing registry value defaults to port 1. The registry holds the number, and the
+			// port is opened by its name.
 			if(mPortName == null)
 				mPortName = "1";
 
-			DS10Constants.PORT_NAME = "COM" + mPortName;
+			mPortName = "COM" + mPortName;
+			DS10Constants.PORT_NAME = mPortName;
 
 			pfdnum = 0;
 
@@ -512,7 +514,7 @@ namespace DS10
 					continue;
 				}
 	
-				for (int bp=0; bp < bbp / 2; bp ++) {
+				for (int bp=0; bp < bbp / 2 / 3; bp ++) {
 					prf[0, bp] = BitConverter.ToUInt16( Res, bp * 6 );
 					prf[1, bp] = BitConverter.ToUInt16( Res, bp * 6 + 2 );
 					prf[2, bp] = BitConverter.ToUInt16( Res, bp * 6 + 4 );
@@ -613,65 +615,67 @@ namespace DS10
 
 				//---ファイル読み込み処理開始---
 				string sLine = string.Empty;
-				StreamReader sr = new StreamReader(ofd.FileName, Encoding.GetEncoding("utf-8"));
-				if ((sLine =sr.ReadLine())==null)
-					return;
-
-				// The first line must be a positive integer, otherwise the load is refused. Its
-				// value is not used further.
-				if (int.Parse(sLine) <= 0)
+				using (StreamReader sr = new StreamReader(ofd.FileName, Encoding.GetEncoding("utf-8")))
 				{
-					MessageBox.Show(DS10.Properties.Resources.ErrorMessage4);
-					sr.Close();
-					return;
-				}
-				if ((sLine =sr.ReadLine())==null)
-					return;
-
-				SampTime = int.Parse(sLine);
-
-				if ((sLine =sr.ReadLine())==null)
-					return;
-				pfdnum = int.Parse(sLine);
-
-				if ((sLine =sr.ReadLine())==null)
-					return;
-
-				if ((sLine =sr.ReadLine())==null)
-					return;
-
-				// The line must hold at least seven delimited fields, one for each list item added
-				// by DataListViewInit.
-				string[] stbuff = sLine.Split(DS10Constants.DELIMITER);
-				for(int i=0;i<7;i++)
-				{
-					DataListView.Items[i].SubItems.Add(stbuff[i]);
-				}
-
-				if ((sLine =sr.ReadLine())==null)
-					return;
-
-				// pfdnum comes from the file and must not exceed 87040, the second dimension of
-				// pfd. An empty row ends the loop early and leaves the rest of pfd unchanged.
-				for(int i=0;i<pfdnum;i++ )
-				{
-					if ((sLine = sr.ReadLine()) == null)
+					if ((sLine =sr.ReadLine())==null)
 						return;
 
-					if (sLine.Length > 0)
+					// The first line must be a positive integer, otherwise the load is refused. Its
+					// value is not used further.
+					if (int.Parse(sLine) <= 0)
 					{
-						string[] stbuff2 = sLine.Split(DS10Constants.DELIMITER);
-						// Values are stored as tenths: "12.3" becomes 123. double.Parse follows
-						// the thread culture that ChangeLang sets.
-						pfd[0, i] = (ushort)(double.Parse(stbuff2[1]) * 10);
-						pfd[1, i] = (ushort)(double.Parse(stbuff2[2]) * 10);
-						pfd[2, i] = (ushort)(double.Parse(stbuff2[3]) * 10);
-					} else
-					{
-						break;
+						MessageBox.Show(DS10.Properties.Resources.ErrorMessage4);
+						sr.Close();
+						return;
 					}
+					if ((sLine =sr.ReadLine())==null)
+						return;
+
+					SampTime = int.Parse(sLine);
+
+					if ((sLine =sr.ReadLine())==null)
+						return;
+					pfdnum = int.Parse(sLine);
+
+					if ((sLine =sr.ReadLine())==null)
+						return;
+
+					if ((sLine =sr.ReadLine())==null)
+						return;
+
+					// The line must hold at least seven delimited fields, one for each list item added
+					// by DataListViewInit.
+					string[] stbuff = sLine.Split(DS10Constants.DELIMITER);
+					for(int i=0;i<7;i++)
+					{
+						DataListView.Items[i].SubItems.Add(stbuff[i]);
+					}
+
+					if ((sLine =sr.ReadLine())==null)
+						return;
+
+					// pfdnum comes from the file and must not exceed 87040, the second dimension of
+					// pfd. An empty row ends the loop early and leaves the rest of pfd unchanged.
+					for(int i=0;i<pfdnum;i++ )
+					{
+						if ((sLine = sr.ReadLine()) == null)
+							return;
+
+						if (sLine.Length > 0)
+						{
+							string[] stbuff2 = sLine.Split(DS10Constants.DELIMITER);
+							// Values are stored as tenths: "12.3" becomes 123. double.Parse follows
+							// the thread culture that ChangeLang sets.
+							pfd[0, i] = (ushort)(double.Parse(stbuff2[1]) * 10);
+							pfd[1, i] = (ushort)(double.Parse(stbuff2[2]) * 10);
+							pfd[2, i] = (ushort)(double.Parse(stbuff2[3]) * 10);
+						} else
+						{
+							break;
+						}
+					}
+					sr.Close();
 				}
-				sr.Close();
 			}
 		}
 
@@ -1139,7 +1143,8 @@ namespace DS10
 
 			e.Graphics.DrawString("DS-10S", fontBig, Brushes.Black, left+3, top + 10);
 
-			System.Drawing.Bitmap image2 = new Bitmap(DS10.Properties.Resources.IxmetorLogo);
+			System.Drawing.Bitmap logo = DS10.Properties.Resources.IxmetorLogo;
+			System.Drawing.Bitmap image2 = new Bitmap(logo);
 
 			e.Graphics.DrawImage(image2, e.Graphics.VisibleClipBounds.Width - left - 150, top, 150, 50);
 
@@ -1154,7 +1159,10 @@ namespace DS10
 			// high prints 487 high.
 			int dspHeight = (int)(((double)dspWidth / (double)e.Graphics.VisibleClipBounds.Width) * memoryImage.Size.Height);
 			e.Graphics.DrawImage(memoryImage, left, head, dspWidth, dspHeight);
-
+			fontBig.Dispose();
+			fontdate.Dispose();
+			image2.Dispose();
+			logo.Dispose();
 		}
 
 
@@ -1600,11 +1608,13 @@ namespace DS10
             ushort[,] dat = DS10Constants.GetRcvBuff_PF();
             int ii = 0;
             int jj = 0;
+            int kk = 0;
 
             mEachGraph.Clear();
             // A rise in a row marks a start and the next fall records the segment with the start
             // and end index, after which both are reset to 0. For row 2 values 0,0,5,5,0 this
-            // calls Set(0, 1, 3). A fall with no prior rise records start 0.
+            // calls Set(0, 1, 3). A fall with no prior rise records start 0. Row 2 keeps its start
+            // in ii and row 3 in kk, so pulses of the two rows that overlap keep their own starts.
             for (int i = 0; i < num - 1; i++)
             {
                 // データのスタート・ストップ位置を判断し
@@ -1623,14 +1633,14 @@ namespace DS10
 
                 if (dat[3, i] < dat[3, i + 1])	// ベース線から増加
                 {
-                    ii = i;
+                    kk = i;
                 }
                 else if (dat[3, i] > dat[3, i + 1])		// ベース線に減少
                 {
                     jj = i;
                     // クラス格納
-                    mEachGraph.Set(1, ii, jj);
-                    ii = 0;
+                    mEachGraph.Set(1, kk, jj);
+                    kk = 0;
                     jj = 0;
                 }
             }

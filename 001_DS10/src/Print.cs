@@ -85,6 +85,8 @@ namespace DS10
             Font plainFont = new Font(SystemFonts.DefaultFont.Name, 10, FontStyle.Bold, GraphicsUnit.Point);
             Font titleFont = new Font(SystemFonts.DefaultFont.Name, 20, FontStyle.Bold, GraphicsUnit.Point);
             DrawAllJudge(e, titleFont, plainFont);
+            plainFont.Dispose();
+            titleFont.Dispose();
         }
 
         // 全ジャッジ印刷
@@ -107,8 +109,11 @@ namespace DS10
             e.Graphics.DrawString(str, tf, Brushes.Black,
                 PL + 3, TM + 10);
 
-            Bitmap img = new Bitmap(Properties.Resources.IxmetorLogo);
+            Bitmap logo = Properties.Resources.IxmetorLogo;
+            Bitmap img = new Bitmap(logo);
             e.Graphics.DrawImage(img, PL + 400, TM, 150, 50);
+            img.Dispose();
+            logo.Dispose();
 
             // リフトオフ時間
             string occupancyStr = String.Empty;
@@ -288,6 +293,8 @@ namespace DS10
                     xPos2, TopPo + RS * (j + yIndex));
                 }
             }
+            brushes[0].Dispose();
+            brushes[1].Dispose();
         }
         // 全ジャッジ オーブン情報表示(データ　ＤＳ−１０Ｐ用)
         private void DrawOvenInfo_AllJudge(PrintPageEventArgs e, Font tf, Font f, int yIndex, int pt)
@@ -462,6 +469,8 @@ namespace DS10
             Font plainFont = new Font(SystemFonts.DefaultFont.Name, 15, FontStyle.Bold, GraphicsUnit.Point);
             Font titleFont = new Font(SystemFonts.DefaultFont.Name, 25, FontStyle.Bold, GraphicsUnit.Point);
             DrawTitle(e, titleFont, plainFont);
+            plainFont.Dispose();
+            titleFont.Dispose();
         }
 
         // 情報印刷
@@ -484,8 +493,11 @@ namespace DS10
             e.Graphics.DrawString( str, tf, Brushes.Black,
                 PL + 3, TM + 10);
             
-            Image img =new Bitmap( Properties.Resources.IxmetorLogo);
+            Bitmap logo = Properties.Resources.IxmetorLogo;
+            Image img =new Bitmap( logo);
             e.Graphics.DrawImage(img,PL+400,TM,150,50);
+            img.Dispose();
+            logo.Dispose();
 
             // リフトオフ時間
             int podno = DS10Constants.GetPodNo_Index() + 1;
@@ -671,6 +683,8 @@ namespace DS10
                     xPos2, PT + RS * (j+yIndex) + 5);
                 }
             }
+            brushes[0].Dispose();
+            brushes[1].Dispose();
         }
 
         // オーブン情報 表示

@@ -70,6 +70,11 @@ namespace DS10.Tests
 			Assert.Equal("0000.00,25.0,25.0,0.0,0.0", lines[6]);
 			Assert.Equal("0001.00,35.0,30.0,6400.0,0.0", lines[16]);
 			Assert.Equal(new[] { "[FileIO Version]", "110" }, lines.Skip(lines.Length - 2));
+
+			// The pots' sections written straight to a file read as those in the saved one.
+			var io = TestUi.Get<AnalyzeFileIO>(DS10Constants.GetAnalyzeDataItem(), "mAnalyzeFileIO");
+			Assert.True(io.saveDS10M_AnaluzeData_DS10S(path + ".pots"));
+			Assert.Equal(lines.Skip(Array.IndexOf(lines, "[DS10M_ANALYZE_SET]")).Take(42), File.ReadAllLines(path + ".pots"));
 		}
 
 		[Fact]

@@ -7,7 +7,7 @@ namespace DS10.Tests
 {
 	/// <summary>
 	/// The rules the jobs rest on: judgement per range type, the measurement file reader's
-	/// versions and short rows, the stage segmentation, the INI file.
+	/// versions and short rows, the stage segmentation, the tables, the INI file.
 	/// </summary>
 	public class RuleTests
 	{
@@ -65,6 +65,14 @@ namespace DS10.Tests
 			Assert.Equal(new ushort[] { 250, 250, 64000, 0 }, new[] { pf[0, 0], pf[1, 0], pf[2, 0], pf[3, 0] });
 			Assert.Equal(7, pf[0, 5]);
 			Assert.Equal(12, DS10Constants.GetRcvDataSize());
+
+			// A pot's dip time written with a point is in seconds, for pot 2 as for pot 1.
+			lines[Array.IndexOf(lines, "[DS10M_MEASURE_ANALYZE_DATA]") + 2] = "160,2.5,231,10,10,10,10";
+			File.WriteAllLines(path, lines);
+			Assert.True(file.ReadMaurementFile_DS10M(path));
+			DS10Constants.SetPodNo_Index(1);
+			Assert.Equal("25", DS10Constants.GetAnalyzeDataItem().getItem(1));
+			DS10Constants.SetPodNo_Index(0);
 		}
 
 		[Fact]
@@ -90,6 +98,32 @@ namespace DS10.Tests
 			DS10Constants.SetSamplingTime(1000);
 			each.GetPotData(0, stages);
 			Assert.Equal(new[] { "1", "3", "2", "0", "4", "4", "5", "8", "3" }, stages.Cast<string>());
+
+			// Channel 3 high at the start falls at 0, a stage of no length that keeps its place;
+			// channel 4 rises at 2 inside channel 3's pulse 1-4 and falls at 6.
+			dip1 = new ushort[] { 5, 0, 5, 5, 5, 0, 0, 0, 0, 0 };
+			dip2 = new ushort[] { 0, 0, 0, 4, 4, 4, 4, 0, 0, 0 };
+			for (int i = 0; i < dip1.Length; i++)
+			{
+				pf[2, i] = dip1[i];
+				pf[3, i] = dip2[i];
+			}
+			main.SetEachGraph();
+			each.GetPotData(0, stages);
+			Assert.Equal(new[] { "0", "0", "0", "1", "4", "3", "2", "6", "4" }, stages.Cast<string>());
+		}
+
+		[Fact]
+		public void ATableWithAShortRowIsReplacedByItsDefaults()
+		{
+			MainForm main = TestUi.Main;
+			File.WriteAllLines(Path.Combine(TestUi.DataFolder, "DBData", "Analyze_SetTbl.csv"),
+				new[] { "ID,Title,Value,Range,RangeType,Unit", "1,Preheat,170,5,0,0", "2,DipTime" });
+			var io = new AnalyzeFileIO();
+			Assert.Equal(new[] { "ReadCSVtoTable Error." }, TestUi.Answering(() => io.Read()));
+			var values = new System.Collections.ArrayList();
+			io.getValueFromAnalyzeSetTbl(values);
+			Assert.Equal(new[] { "160", "2.0", "230", "1.0", "1.0", "1.0", "1.0" }, values.Cast<string>());
 		}
 
 		[Fact]
@@ -106,6 +140,22 @@ namespace DS10.Tests
 			file.WriteINIFile(13, "9");
 			file.Write();
 			Assert.Equal(9, new INIFileIO().ReadINIFileINT(13));
+
+			// A first start on a simplified Chinese system chooses Chinese (2) as the language.
+			string path = Path.Combine(TestUi.DataFolder, "DS-10S.ini");
+			var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			File.Move(path, path + ".kept");
+			try
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("zh-CN");
+				Assert.Equal(2, new INIFileIO().ReadINIFileINT(2));
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				File.Delete(path);
+				File.Move(path + ".kept", path);
+			}
 		}
 	}
 }
