@@ -237,15 +237,16 @@ namespace DS10
             // NewLine, which defaults to LF.
             mPort.Write(ack, 0, 4);
             string line = null;
+            mPort.ReadTimeout = 1000;
             try
             {
                 // ステータス情報をラインから取得する.
                 line = mPort.ReadLine();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
-                // "0" makes the length check below fail, so an I/O error closes the port and ends
-                // the reception.
+                // "0" makes the length check below fail, so an I/O error or a time-out closes the
+                // port and ends the reception.
                 line = "0";
                 MessageBox.Show(e.Message);
             }
@@ -699,12 +700,13 @@ namespace DS10
 
             mPort.Write(ack, 0, 4);
             string line = null;
+            mPort.ReadTimeout = 1000;
             try
             {
                 // ステータス情報をラインから取得する.
                 line = mPort.ReadLine();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
                 line = "0";
                 MessageBox.Show(e.Message);
@@ -1016,12 +1018,13 @@ namespace DS10
 
             mPort.Write(ack, 0, 4);
             string line = null;
+            mPort.ReadTimeout = 1000;
             try
             {
                 // ステータス情報をラインから取得する.
                 line = mPort.ReadLine();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
                 line = "0";
                 MessageBox.Show(e.Message);
@@ -1125,12 +1128,13 @@ namespace DS10
 
             mPort.Write(ack, 0, 4);
             string line = null;
+            mPort.ReadTimeout = 1000;
             try
             {
                 // ステータス情報をラインから取得する.
                 line = mPort.ReadLine();
             }
-            catch (System.IO.IOException e)
+            catch (Exception e)
             {
                 line = "0";
                 MessageBox.Show(e.Message);

@@ -458,11 +458,12 @@ namespace DS10
 			mPort.Write(cmndB, 0, 4);
 
 			string line = null;
+			mPort.ReadTimeout = 1000;
 			try
 			{
 				line = mPort.ReadLine();
 			}
-			catch(System.IO.IOException ex)
+			catch(Exception ex)
 			{
 				line = "0";
 				MessageBox.Show(ex.Message);
@@ -472,7 +473,7 @@ namespace DS10
 			if (line.Length != 36) 
 			{
                 // A reply that is not exactly 36 chars, including the "0" placed there after an
-                // IOException, closes the port and stops the transfer.
+                // IOException or a time-out, closes the port and stops the transfer.
                 MessageBox.Show(DS10.Properties.Resources.ErrorMessage2, DS10.Properties.Resources.ErrorMessage1, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				mPort.Close();
 				this.Cursor = Cursors.Default;
