@@ -76,7 +76,6 @@ namespace DS10
             string line = string.Empty;
             using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8")))
             {
-
                 /* ヘッダ情報 */
                 // ファイルのバージョン情報
                 if ((line = sr.ReadLine()) is null)
@@ -404,7 +403,6 @@ namespace DS10
             string line = string.Empty;
             using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.GetEncoding("utf-8")))
             {
-
                 /* ヘッダ情報 */
                 // ファイルのバージョン情報
                 if ((line = sr.ReadLine()) is null)
