@@ -898,21 +898,22 @@ namespace DS10
         public void setTempFormOvenSetTbl_WhereIndex(int index, string data)
         {
             DataRow dr = mOvenTbl.Rows[index];
-            // Rows 0..5 get zone number index+1 and type 0. Rows 6 and 7 get zone 1 and type 1.
-            // The row is fetched first, so an index past the table throws before these checks.
-            if ((0 <= index) && (5 >= index))
+            // The five preheat rows 0..4 get zone number index+1 and type 0. The dip rows 5 and 6
+            // get zone 1 and type 1. The row is fetched first, so an index past the table throws
+            // before these checks.
+            if ((0 <= index) && (4 >= index))
             {
                 dr[(int)OVEN_SET_TBL_POS.Temperature] = data;
                 dr[(int)OVEN_SET_TBL_POS.ZoneNumber] = (index + 1).ToString();
                 dr[(int)OVEN_SET_TBL_POS.Type] = "0";
             }
-            else if (6 == index)
+            else if (5 == index)
             {
                 dr[(int)OVEN_SET_TBL_POS.Temperature] = data;
                 dr[(int)OVEN_SET_TBL_POS.ZoneNumber] = 1;
                 dr[(int)OVEN_SET_TBL_POS.Type] = "1";
             }
-            else if (7 == index)
+            else if (6 == index)
             {
                 dr[(int)OVEN_SET_TBL_POS.Temperature] = data;
                 dr[(int)OVEN_SET_TBL_POS.ZoneNumber] = 1;
@@ -1614,10 +1615,10 @@ namespace DS10
             string[] paramArray = new string[(int)ANALYZE_SET_TBL_POS_DS10M.Size];
             string lineWord = String.Empty;
             // Exactly five consecutive lines are expected, one per pod, starting right after the
-            // title. There is no end-of-file check inside the loop, so fewer lines throw on
-            // lines[index].
+            // title. A file that ends before them returns false.
             for (int i = 0; i < 5; ++i)
             {
+                if (index >= lim) return false;
                 lineWord = lines[index];
                 if (lineWord.Length < 1) return false;
                 

@@ -229,7 +229,10 @@ namespace DS10
             // デバイスのサンプリング時刻を取得.
             int iSamplingTime = CommandA();
             if (iSamplingTime <= 0)
+            {
+                mPort.Close();
                 return;
+            }
             // ヘッダ情報を設定する.
             byte[] ack = { 0x3A, 0x42, 0x0D, 0x0A };
 
@@ -384,6 +387,7 @@ namespace DS10
             int iSamplingTime = CommandA_PF();
             if (iSamplingTime <= 0)
             {
+                mPort.Close();
                 MessageBox.Show(DS10.Properties.Resources.ErrorMessage5);
                 return false;
             }
@@ -692,7 +696,11 @@ namespace DS10
 
             // デバイスのサンプリング時刻を取得.
             int iSamplingTime = CommandA_PF();
-            if (iSamplingTime < 1) return false;
+            if (iSamplingTime < 1)
+            {
+                mPort.Close();
+                return false;
+            }
             DS10Constants.SetSamplingTime(iSamplingTime);
 
             // ヘッダ情報を設定する.
@@ -1009,6 +1017,7 @@ namespace DS10
             int iSamplingTime = CommandA();
             if (iSamplingTime <= 0)
             {
+                mPort.Close();
                 MessageBox.Show(DS10.Properties.Resources.ErrorMessage5);
                 return false;
             }
