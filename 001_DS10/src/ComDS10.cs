@@ -44,12 +44,12 @@ namespace DS10
         private bool CommSearch(string portName)
         {
             /*SerialPortクラスのインスタンスを作成する*/
-            foreach (string portName_gartenex in SerialPort.GetPortNames())
+            foreach (string candidatePortName in SerialPort.GetPortNames())
             {
                 // Every port found is tried at 38400 baud, 8 data bits, no parity, one stop bit.
                 // The first port that accepts ':A' and gives a non-zero reply is kept open in
                 // mPort.
-                mPort = new SerialPort(portName_gartenex, 38400, Parity.None, 8, StopBits.One);
+                mPort = new SerialPort(candidatePortName, 38400, Parity.None, 8, StopBits.One);
                 // デフォルト値を使ってオープン
                 try
                 {
@@ -75,7 +75,7 @@ namespace DS10
                     }
                     // portName is passed by value, so this assignment is not seen by the caller.
                     // The chosen port is read back through mPort.PortName instead.
-                    portName = portName_gartenex;
+                    portName = candidatePortName;
                     // DTR and RTS are turned off once the device has answered, the same as after a
                     // direct open in DS10Open.
                     mPort.DtrEnable = mPort.RtsEnable = false;
@@ -143,7 +143,7 @@ namespace DS10
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        private bool ReciveCommData(string line)
+        private bool ReceiveCommData(string line)
         {
             // A status line must be exactly 36 characters. Fields are 3 characters at offsets 12,
             // 16, 20, 24, 28 and 32, each separated by one character.
@@ -261,7 +261,7 @@ namespace DS10
                 return;
             }
 
-            if (!ReciveCommData(line))
+            if (!ReceiveCommData(line))
             {
                 return;
             }
@@ -476,19 +476,18 @@ namespace DS10
         }
 
         /// <summary>
-        /// Despite the name, this method looks for a '.' character. A period means the ':B' reply
-        /// uses the decimal-field layout.
+        /// Looks for a '.' character. A period means the ':B' reply uses the decimal-field layout.
         /// </summary>
-        private bool CheckCOMMA(String line)
+        private bool CheckPeriod(String line)
         {
             int iLineLen = line.Length;
             if (iLineLen < 1)
                 return false;
 
-            char _comma = (char)'.';
+            char _period = (char)'.';
             for (int i = 0; i < iLineLen; i++)
             {
-                if (_comma.Equals(line[i]))
+                if (_period.Equals(line[i]))
                 {
                     return true;
                 }
@@ -531,11 +530,11 @@ namespace DS10
 
             if (iLineBytes < 32)
             {
-                ReciveCommData_PF(line);
+                ReceiveCommData_PF(line);
                 return false;
             }
 
-            if (CheckCOMMA(line))
+            if (CheckPeriod(line))
             {
                 return SendCmdBAndRcvData2(line);
             }
@@ -720,7 +719,7 @@ namespace DS10
                 MessageBox.Show(e.Message);
             }
 
-            if (!ReciveCommData_PF(line))
+            if (!ReceiveCommData_PF(line))
             {
                 return false;
             }
@@ -793,7 +792,7 @@ namespace DS10
 
         private int CommandA_PF()
         {
-            int iDataError = 0;
+            int iSamplingTime = 0;
            
             // The short ':A' query sends no clock value. Characters 5 and 6 of the 9-byte reply
             // hold the sampling interval, and a value below 1 is reported as a failure.
@@ -825,12 +824,12 @@ namespace DS10
                 return 0;
             }
 
-            iDataError = DS10Constants.getStringToInt(strdata.Substring(5, 2));
-            if (iDataError < 1) { return 0; }
+            iSamplingTime = DS10Constants.getStringToInt(strdata.Substring(5, 2));
+            if (iSamplingTime < 1) { return 0; }
 
-            DS10Constants.SetSamplingTime(iDataError);
+            DS10Constants.SetSamplingTime(iSamplingTime);
 
-            return iDataError;
+            return iSamplingTime;
         }
 
         /// <summary>
@@ -838,7 +837,7 @@ namespace DS10
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        private bool ReciveCommData_PF(String line)
+        private bool ReceiveCommData_PF(String line)
         {
             int n;
             int len;
@@ -913,9 +912,9 @@ namespace DS10
         /// </summary>
         /// <param name="line"></param>
         /// <returns></returns>
-        private bool ReciveCommData_PF2(String line)
+        private bool ReceiveCommData_PF2(String line)
         {
-            // The same layout as ReciveCommData_PF, but it needs at least 32 characters and does
+            // The same layout as ReceiveCommData_PF, but it needs at least 32 characters and does
             // not write zeros for short lines.
             if (line.Length < 32)
             {
@@ -1046,7 +1045,7 @@ namespace DS10
             }
 
 
-            if (!ReciveCommData_PF(line))
+            if (!ReceiveCommData_PF(line))
             {
                 return false;
             }
@@ -1120,7 +1119,7 @@ namespace DS10
             return true;
         }
 
-        private bool DataReception2_PF2_ChaekCmdA()
+        private bool DataReception2_PF2_CheckCmdA()
         {
             if (CommandA() <= 0)
             {
@@ -1156,7 +1155,7 @@ namespace DS10
             }
 
 
-            if (!ReciveCommData_PF(line))
+            if (!ReceiveCommData_PF(line))
             {
                 return false;
             }
@@ -1167,12 +1166,12 @@ namespace DS10
         /// async void runs on the UI thread. The serial exchange runs on the thread pool, and the
         /// result is reported back to the form here.
         /// </summary>
-        public async void SatrtCommunication(String portName)
+        public async void StartCommunication(String portName)
         {
             DS10Constants.SetProgressValue(0);
             DS10Constants.CommPortStopIs(false);
 
-            if (await SatrtCommunicationJob(portName))
+            if (await StartCommunicationJob(portName))
             {
                 // タイムアウト検出
                 if (DS10Constants.IsCommPortStop())
@@ -1194,7 +1193,7 @@ namespace DS10
             }
         }
 
-        private async Task<bool> SatrtCommunicationJob(String portName)
+        private async Task<bool> StartCommunicationJob(String portName)
         {
             return await Task.Run(() =>
             {

@@ -87,7 +87,7 @@ namespace DS10
 		// 受信
 		private void Button1_Click(object sender, EventArgs e)
 		{
-			GetParent().DataRecive(sender, e);
+			GetParent().DataReceive(sender, e);
 		}
 
 		// メモリクリア

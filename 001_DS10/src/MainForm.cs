@@ -483,7 +483,7 @@ namespace DS10
 
 			// add 2004/10/07 >>
 			// 判定データの保管
-			if (!ReciveCommData( line ))		// mAnalyzerから自動移植 2009-4-10
+			if (!ReceiveCommData( line ))		// mAnalyzerから自動移植 2009-4-10
 				return;
 			// add 2004/10/07 <<
 
@@ -1257,7 +1257,7 @@ namespace DS10
 
 		#region ルーチン
 
-		public void DataRecive(object sender , System.EventArgs e)
+		public void DataReceive(object sender , System.EventArgs e)
 		{
 			this.DataReceptionBt_Click(sender ,e );
 		}
@@ -1374,7 +1374,7 @@ namespace DS10
 			}
 		}
 
-		private bool ReciveCommData(string line)
+		private bool ReceiveCommData(string line)
 		{
 			if (line.Length != 36)
 			{
@@ -1558,7 +1558,7 @@ namespace DS10
             // シリアルポートを保存
             string sPort = mPortName;
 
-            mCom.SatrtCommunication(sPort);
+            mCom.StartCommunication(sPort);
         }
 
         // 通信スレッド終了時に呼ぶ：通信終了後にプログレスフォームを閉じる

@@ -38,8 +38,8 @@ namespace DS10
         /// Each handler casts Parent to MainForm, so this form must be hosted directly inside a
         /// MainForm before any of them runs.
         /// </summary>
-        public void DataRecive(object sender, EventArgs e)
-        { ((MainForm)this.Parent).DataRecive(sender, e); }
+        public void DataReceive(object sender, EventArgs e)
+        { ((MainForm)this.Parent).DataReceive(sender, e); }
         public void AppEnd(object sender, EventArgs e)
         { ((MainForm)this.Parent).AppEnd(sender, e); }
         public void MemoryUnitDataClear(object sender, EventArgs e)

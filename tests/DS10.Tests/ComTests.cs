@@ -85,7 +85,7 @@ namespace DS10.Tests
 			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 			return TestUi.Answering(() =>
 			{
-				TestUi.Main.DataRecive(null, EventArgs.Empty);
+				TestUi.Main.DataReceive(null, EventArgs.Empty);
 				Assert.NotNull(TestUi.Get<Form_CommProgress>(TestUi.Main, "mProgressForm"));
 				for (int i = 0; i < 1000 && TestUi.Get<Form_CommProgress>(TestUi.Main, "mProgressForm") != null; i++)
 				{
@@ -246,12 +246,12 @@ namespace DS10.Tests
 			Assert.Equal(Enumerable.Repeat("0", 7), pot(2));
 
 			// Single-result layout: pot 1 only, dip time in tenths.
-			Assert.True((bool)TestUi.Call(com, "ReciveCommData_PF", ":b-160021231010011012013\r"));
+			Assert.True((bool)TestUi.Call(com, "ReceiveCommData_PF", ":b-160021231010011012013\r"));
 			Assert.Equal(new[] { "160", "2.1", "231", "10", "11", "12", "13" }, pot(0));
 			Assert.Equal(Enumerable.Repeat("0", 7), pot(1));
 
 			// A short line gives zeros everywhere.
-			Assert.False((bool)TestUi.Call(com, "ReciveCommData_PF", ":b-1"));
+			Assert.False((bool)TestUi.Call(com, "ReceiveCommData_PF", ":b-1"));
 			Assert.Equal(Enumerable.Repeat("0", 7), pot(0));
 			DS10Constants.SetPodNo_Index(0);
 		}
