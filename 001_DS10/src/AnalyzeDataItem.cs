@@ -14,7 +14,7 @@ namespace DS10
         {
             PREHEAT_TEMP = 0,               //予備加熱温度
             DIP_TIME,                       //浸漬時間
-            DISP_TEMP,                      //浸漬温度
+            DIP_TEMP,                      //浸漬温度
             X_SPEED,                        //はんだ槽X方向速度
             Y_SPEED,                        //はんだ槽Y方向速度
             X_SOLDER_LENGTH,                //はんだ槽X方向長さ
@@ -32,7 +32,7 @@ namespace DS10
 //      デフォルト値・上下限値・規格値タイプ（BOCか温度圧か）取得,セットで使用するindex番号//
         public const int JUDGE_PREHEAT_INDEX        = (int)ITEM_NO.PREHEAT_TEMP;
         public const int JUDGE_DIP_TIME_INDEX       = (int)ITEM_NO.DIP_TIME;
-        public const int JUDGE_DIP_TEMP_INDEX       = (int)ITEM_NO.DISP_TEMP;
+        public const int JUDGE_DIP_TEMP_INDEX       = (int)ITEM_NO.DIP_TEMP;
         public const int JUDGE_X_SPEED_INDEX        = (int)ITEM_NO.X_SPEED;
         public const int JUDGE_Y_SPEED_INDEX        = (int)ITEM_NO.Y_SPEED;
         public const int JUDGE_X_SOLDER_LENGTH      = (int)ITEM_NO.X_SOLDER_LENGTH;
@@ -43,7 +43,7 @@ namespace DS10
             mAnalyzeFileIO.saveAnalyzeTblToFile_DS10S(sb);
             mAnalyzeFileIO.saveReflowTblToFile_DS10S(sb);
             mAnalyzeFileIO.saveOvenTblToFile_DS10S(sb);
-            mAnalyzeFileIO.saveDS10M_AnaluzeData_DS10S(sb);
+            mAnalyzeFileIO.saveDS10M_AnalyzeData_DS10S(sb);
             // The version number is appended last, after all four table sections, so it closes the
             // saved text.
             sb.AppendLine("[FileIO Version]");
@@ -109,7 +109,7 @@ namespace DS10
         /// one decimal, so "125" is shown as "12.5". The temperatures are shown as stored, with one
         /// decimal or none depending on IsDecimalPoint. An unset slot is shown as an empty string.
         /// </summary>
-        public string getItemWithFformat(int index)
+        public string getItemWithFormat(int index)
         {
             int pod_no = (int)DS10Constants.GetPodNo_Index();
             if (null == mItem[pod_no, index])
@@ -177,7 +177,7 @@ namespace DS10
                 }
 
                 // The file stores dip time with one decimal place; multiplying by 10 keeps it in
-                // the same tenths units that getItemWithFformat divides back out, so "3.5" is kept
+                // the same tenths units that getItemWithFormat divides back out, so "3.5" is kept
                 // as "35" and shown as "3.5". An empty field becomes "0".
                 strValue[1] = string.Format("{0}", value * 10.0);
             }
@@ -219,7 +219,7 @@ namespace DS10
             mAnalyzeFileIO.saveReflowTblToFile(fileName);         //ReflowTbl  保存
             mAnalyzeFileIO.saveOvenTblToFile(fileName);           //OvenTbl    保存　
             // Only the DS10M save's result is returned; the three earlier saves are not checked.
-            return mAnalyzeFileIO.saveDS10M_AnaluzeData(fileName);       //DS10Mのデータを保存
+            return mAnalyzeFileIO.saveDS10M_AnalyzeData(fileName);       //DS10Mのデータを保存
         }
         
          //ファイル読み込み

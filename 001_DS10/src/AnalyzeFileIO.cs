@@ -258,10 +258,10 @@ namespace DS10
         {
 
             string filename = dbFolderName + ANALYZE_SET_TBL;
-            MakeAnalyzeSetTblDafaultData(filename, ANALYZE_TBL_HEADER);
+            MakeAnalyzeSetTblDefaultData(filename, ANALYZE_TBL_HEADER);
         }
 
-        private void MakeAnalyzeSetTblDafaultData(string fileName, string sHeader)
+        private void MakeAnalyzeSetTblDefaultData(string fileName, string sHeader)
         {
             // Default files overwrite any existing file of that name.
             StreamWriter sw = null;
@@ -530,7 +530,7 @@ namespace DS10
 
             // A result below 1 counts as not found, so a title on the very first line is also
             // rejected.
-            index = DS10Constants.SerchDataTitle("[Analyze Data]", lines);
+            index = DS10Constants.SearchDataTitle("[Analyze Data]", lines);
 
             if (index < 1)
             {
@@ -835,10 +835,10 @@ namespace DS10
         private void MakeDefaultDBFile_OvenData(string dbFolderName)
         {
             string filename = dbFolderName + OVEN_SET_TBL;
-            MakeOvenSetTblDafaultData(filename, OVEN_SET_TBL_HEADER);
+            MakeOvenSetTblDefaultData(filename, OVEN_SET_TBL_HEADER);
         }
 
-        private void MakeOvenSetTblDafaultData(string fileName, string sHeader)
+        private void MakeOvenSetTblDefaultData(string fileName, string sHeader)
         {
             StreamWriter sw = null;
             try
@@ -1028,7 +1028,7 @@ namespace DS10
 
             int index;
 
-            index = DS10Constants.SerchDataTitle("[Oven Data]", lines);
+            index = DS10Constants.SearchDataTitle("[Oven Data]", lines);
 
             if (index < 1)
             {
@@ -1170,10 +1170,10 @@ namespace DS10
         private void MakeDefaultDBFile_ReflowData(string dbFolderName)
         {
             string filename = dbFolderName + REFLOW_SET_TBL;
-            MakeReflowSetTblDafaultData(filename, REFLOW_SET_TBL_HEADER);
+            MakeReflowSetTblDefaultData(filename, REFLOW_SET_TBL_HEADER);
         }
 
-        private void MakeReflowSetTblDafaultData(string fileName, string sHeader)
+        private void MakeReflowSetTblDefaultData(string fileName, string sHeader)
         {
             StreamWriter sw = null;
             try
@@ -1355,7 +1355,7 @@ namespace DS10
 
             int index;
 
-            index = DS10Constants.SerchDataTitle("[Reflow Data]", lines);
+            index = DS10Constants.SearchDataTitle("[Reflow Data]", lines);
 
             if (index < 1)
             {
@@ -1456,10 +1456,10 @@ namespace DS10
         {
 
             string filename = dbFolderName + ANALYZE_SET_TBL_DS10M;
-            MakeAnalyzeSetTblDafaultData_DS10M(filename, ANALYZE_TBL_HEADER_DS10M);
+            MakeAnalyzeSetTblDefaultData_DS10M(filename, ANALYZE_TBL_HEADER_DS10M);
         }
 
-        private void MakeAnalyzeSetTblDafaultData_DS10M(string fileName, string sHeader)
+        private void MakeAnalyzeSetTblDefaultData_DS10M(string fileName, string sHeader)
         {
             StreamWriter sw = null;
             try
@@ -1549,7 +1549,7 @@ namespace DS10
 
             int index;
 
-            index = DS10Constants.SerchDataTitle("[DS10M_ANALYZE_SET]", lines);
+            index = DS10Constants.SearchDataTitle("[DS10M_ANALYZE_SET]", lines);
 
             if (index < 1)
             {
@@ -1597,7 +1597,7 @@ namespace DS10
 
             int index;
 
-            index = DS10Constants.SerchDataTitle("[DS10M_MEASURE_ANALYZE_DATA]", lines);
+            index = DS10Constants.SearchDataTitle("[DS10M_MEASURE_ANALYZE_DATA]", lines);
 
             if (index < 1)
             {
@@ -1627,7 +1627,7 @@ namespace DS10
 
                 // Every pod's line goes through the dip-time scaling.
                 CheckDipTime(paramArray);
-                CheckDeimalPoint(paramArray);
+                CheckDecimalPoint(paramArray);
                 // The order matters: setItem receives the fields after the dip-time and decimal
                 // conversions have changed them in place.
                 analyzeDataItem.setItem(i, paramArray);
@@ -1657,7 +1657,7 @@ namespace DS10
             strArray[1] = String.Format("{0}", dip*10);
         }
 
-        private void CheckDeimalPoint(string[] strArray)
+        private void CheckDecimalPoint(string[] strArray)
         {
             // Decimal display is on, so values are kept as written.
             if (DS10Constants.IsDecimalPoint())
@@ -1692,7 +1692,7 @@ namespace DS10
             mAnalyzeTbl_DS10M.AcceptChanges();
         }
 
-        public bool saveDS10M_AnaluzeData(string fileName)
+        public bool saveDS10M_AnalyzeData(string fileName)
         {
             // The set section and the measured-data section are appended in this order.
             // readAnalyzeSet and readAnalyzeData look for these same titles.
@@ -1702,7 +1702,7 @@ namespace DS10
                 return false;
             }
 
-            if (!saveDS10M_AnaluzeSet(fileName))
+            if (!saveDS10M_AnalyzeSet(fileName))
             {
                 return false;
             }
@@ -1721,7 +1721,7 @@ namespace DS10
             return true;
         }
 
-        public bool saveDS10M_AnaluzeData_DS10S(string fileName)
+        public bool saveDS10M_AnalyzeData_DS10S(string fileName)
         {
             string saveStr = "[DS10M_ANALYZE_SET]\r\n";
             if (!SaveText(false, fileName, saveStr))
@@ -1729,7 +1729,7 @@ namespace DS10
                 return false;
             }
 
-            if (!saveDS10M_AnaluzeSet(fileName))
+            if (!saveDS10M_AnalyzeSet(fileName))
             {
                 return false;
             }
@@ -1748,13 +1748,13 @@ namespace DS10
             return true;
         }
 
-        public bool saveDS10M_AnaluzeData_DS10S(StringBuilder sb)
+        public bool saveDS10M_AnalyzeData_DS10S(StringBuilder sb)
         {
             string saveStr = "[DS10M_ANALYZE_SET]";
             // The title is on its own line here, as in the file variant.
             sb.AppendLine(saveStr);
 
-            if (!saveDS10M_AnaluzeSet_DS10S(sb))
+            if (!saveDS10M_AnalyzeSet_DS10S(sb))
             {
                 return false;
             }
@@ -1770,7 +1770,7 @@ namespace DS10
             return true;
         }
 
-        private bool saveDS10M_AnaluzeSet(string fileName)
+        private bool saveDS10M_AnalyzeSet(string fileName)
         {
             string saveStr = string.Empty;
 
@@ -1800,7 +1800,7 @@ namespace DS10
             return true;
         }
 
-        private bool saveDS10M_AnaluzeSet_DS10S(StringBuilder sb)
+        private bool saveDS10M_AnalyzeSet_DS10S(StringBuilder sb)
         {
             string saveStr = string.Empty;
 
@@ -1936,7 +1936,7 @@ namespace DS10
             }
             else if (1 == iRangeType)
             {
-                bRet = IsMaxJudgemant(dValue, dValueForJudgement);
+                bRet = IsMaxJudgement(dValue, dValueForJudgement);
             }
             else if (2 == iRangeType)
             {
@@ -1970,7 +1970,7 @@ namespace DS10
         /// <summary>
         /// The measured value passes when it is at most the target. Equal passes.
         /// </summary>
-        private bool IsMaxJudgemant(double max, double value)
+        private bool IsMaxJudgement(double max, double value)
         {
             if (value > max)
             {
@@ -2229,7 +2229,7 @@ namespace DS10
             int index;
 
             // The single-pod [Analyze Data] section is used as the source for the per-pod table.
-            index = DS10Constants.SerchDataTitle("[Analyze Data]", lines);
+            index = DS10Constants.SearchDataTitle("[Analyze Data]", lines);
 
             if (index < 1)
             {

@@ -106,7 +106,7 @@ namespace DS10
 		private void Button4_Click(object sender, EventArgs e)
 		{
 			FileIO fio = new FileIO();
-			if (fio.ReadMaurementFile())
+			if (fio.ReadMeasurementFile())
 			{
 				GetParent().UpDateListView();
 			}
@@ -150,7 +150,7 @@ namespace DS10
 			}
 
 			FileIO fio = new FileIO();
-			if (fio.ReadMaurementFile_Dual())
+			if (fio.ReadMeasurementFile_Dual())
 			{
 				DS10Constants.IS_DUAL_GRAPH = true;
 				GetParent().StartDualGraph(true);

@@ -314,7 +314,7 @@ namespace DS10
 		/// read from the INI file, counts as not displayed.
 		/// </summary>
 		public static int NG_DISPLAY = 0;
-        public static int GetNGDsplay() { return NG_DISPLAY; }
+        public static int GetNGDisplay() { return NG_DISPLAY; }
         public static void SetNGDisplay(bool b)
         {
             if (b)
@@ -322,7 +322,7 @@ namespace DS10
             else
                 NG_DISPLAY = 1;
         }
-        public static bool isNGDsiplay()
+        public static bool isNGDisplay()
         {
             if (NG_DISPLAY == 0)
                 return true;
@@ -331,7 +331,7 @@ namespace DS10
         }
         #endregion
         #region
-        private static string FILE_DATA_FOLER = "C:\\";
+        private static string FILE_DATA_FOLDER = "C:\\";
         #endregion
 		#region Graph Scale
 		/// <summary>
@@ -361,8 +361,8 @@ namespace DS10
 		private static int GRAPH_Y_NUM = 5;
         #endregion
         #region
-        public static string GetFileDataFolder() { return FILE_DATA_FOLER; }
-        public static void SetFileDataFolder(string folder) { FILE_DATA_FOLER = folder; }
+        public static string GetFileDataFolder() { return FILE_DATA_FOLDER; }
+        public static void SetFileDataFolder(string folder) { FILE_DATA_FOLDER = folder; }
         #endregion
         #region
         private static bool isDecimalPoint = true; // true:소수점 표시, false:기호 표시
@@ -388,7 +388,7 @@ namespace DS10
 		/// </summary>
 		public static void SetMainUnitIniData(INIFileIO iniFile)
 		{
-			FILE_DATA_FOLER = iniFile.ReadINIFile((int)INIFileIO.UnitIniData.FOLDER);
+			FILE_DATA_FOLDER = iniFile.ReadINIFile((int)INIFileIO.UnitIniData.FOLDER);
 			OS_LANG = iniFile.ReadINIFileINT((int)INIFileIO.UnitIniData.LANG);		
 			NG_DISPLAY = iniFile.ReadINIFileINT((int)INIFileIO.UnitIniData.DISPLAY);
 			
@@ -556,7 +556,7 @@ namespace DS10
         /// trimming). 0 is returned both for a match on the first line and for no match or an empty
         /// array.
         /// </summary>
-        public static int SerchDataTitle(string strHeader, string[] lines)
+        public static int SearchDataTitle(string strHeader, string[] lines)
         {
             int len = lines.Length;
             if (len < 1)

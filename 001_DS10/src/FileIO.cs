@@ -42,7 +42,7 @@ namespace DS10
             }
         }
 
-        private bool ReadMeasureAnaluzeData_DS10M(string fileName)
+        private bool ReadMeasureAnalyzeData_DS10M(string fileName)
         {
             return true;
         }
@@ -51,7 +51,7 @@ namespace DS10
         /// ファイルを選択して測定データを読み込む
         /// </summary>
         /// <returns></returns>
-        public bool ReadMaurementFile()
+        public bool ReadMeasurementFile()
         {
             string fileName = string.Empty;
             // False when the user cancels the dialog.
@@ -61,14 +61,14 @@ namespace DS10
             if (fileName.Length < 1)
                 return false;
 
-            return ReadMaurementFile_DS10M(fileName);
+            return ReadMeasurementFile_DS10M(fileName);
         }
 
         /// <summary>
         /// 吸引流量測定データを記録したファイルを読み込み、異常値を還元させる
         /// </summary>
         /// <returns></returns>
-        public bool ReadMaurementFile_DS10M(string fileName)
+        public bool ReadMeasurementFile_DS10M(string fileName)
         {
             if (fileName.Length < 1)
                 return false;
@@ -379,7 +379,7 @@ namespace DS10
         /// 吸引流量測定データを記録したファイルを読み込み、異常値を還元させる
         /// </summary>
         /// <returns></returns>
-        public bool ReadMaurementFile_Dual()
+        public bool ReadMeasurementFile_Dual()
         {
             string fileName = string.Empty;
             if (!GetDataFileFolder(ref fileName))
@@ -388,14 +388,14 @@ namespace DS10
             if (fileName.Length < 1)
                 return false;
 
-            return ReadMaurementFile_DS10M_Dual(fileName);
+            return ReadMeasurementFile_DS10M_Dual(fileName);
         }
 
         /// <summary>
         /// 吸引流量測定データを記録したファイルを読み込み、異常値を還元させる
         /// </summary>
         /// <returns></returns>
-        public bool ReadMaurementFile_DS10M_Dual(string fileName)
+        public bool ReadMeasurementFile_DS10M_Dual(string fileName)
         {
             if (fileName.Length < 1)
                 return false;

@@ -221,9 +221,9 @@ namespace DS10
             }
 
             SolidBrush colorBrush = null;
-            // Blue or red only when isNGDsiplay() is on; otherwise both verdicts use the same
+            // Blue or red only when isNGDisplay() is on; otherwise both verdicts use the same
             // neutral color.
-            if ((DS10Constants.isNGDsiplay()))
+            if ((DS10Constants.isNGDisplay()))
             {
                 if ((bJudge))
                 {

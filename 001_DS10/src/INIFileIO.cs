@@ -132,10 +132,10 @@ namespace DS10
                 //INIファイルがない時はデフォルトの値で書き込み
                 this.MakeDefaultList();   //デフォルト値を入れる
                 this.Write();             //INIファイルに今の設定をかく
-                // MakeDataFolder and SetLangage only update the list, so the file receives the
+                // MakeDataFolder and SetLanguage only update the list, so the file receives the
                 // data path and language on the next Write.
                 this.MakeDataFolder();    //iniフォルダの下にDataフォルダ作る
-                this.SetLangage();        //言語設定
+                this.SetLanguage();        //言語設定
             }
             else
             {
@@ -211,7 +211,7 @@ namespace DS10
             this.WriteINIFile(INIFileSettings.INI_FILE_DATA_FOLDER, wFolderPath);
         }
 
-        void SetLangage()
+        void SetLanguage()
         {
             // Culture names are compared exactly, and any culture not matched stays 0 (English).
             string Lang = System.Globalization.CultureInfo.CurrentCulture.Name;

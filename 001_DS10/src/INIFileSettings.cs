@@ -21,7 +21,7 @@ namespace DS10
         public const int INI_FILE_DATA_FOLDER = 0;
         public const int INI_MAIN_UNIT_COM_PORT = 1;
         /// <summary>
-        /// On first run SetLangage replaces the default "10" with 0, 1 or 2.
+        /// On first run SetLanguage replaces the default "10" with 0, 1 or 2.
         /// </summary>
         public const int INI_DISPLAY_LANGUAGE = 2;
         public const int INI_JUDGE_NG_DISPLAY = 3;

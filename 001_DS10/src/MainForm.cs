@@ -254,7 +254,7 @@ namespace DS10
 			// These keys must match what SetMainUnitIniData and MakeUserCtrl read at start-up. Key
 			// 13 is always written as 1.
 			mIniFile.WriteINIFileINT(2, DS10Constants.OS_LANG);
-			mIniFile.WriteINIFileINT(3, DS10Constants.GetNGDsplay());
+			mIniFile.WriteINIFileINT(3, DS10Constants.GetNGDisplay());
 			mIniFile.WriteINIFileINT(4, DS10Constants.GetGraphAuto());
 			mIniFile.WriteINIFileINT(5, DS10Constants.GetGraphMaxX());
 			mIniFile.WriteINIFileINT(6, DS10Constants.GetGraphMinX());

@@ -78,7 +78,7 @@ namespace DS10
 				bool bJudge = item.IsJudgementOkAll(podno);
 				ListViewItem.ListViewSubItem judge = row.SubItems.Add(bJudge ? Properties.Resources.String_OK : Properties.Resources.String_NG);
 				// Blue or red only when NG display is on, as the graph shows its verdict.
-				if (DS10Constants.isNGDsiplay())
+				if (DS10Constants.isNGDisplay())
 				{
 					judge.ForeColor = bJudge ? Color.CornflowerBlue : Color.Red;
 				}

@@ -97,14 +97,14 @@ namespace DS10
 				ListViewItem row = listView1.Items.Add(LIST_ITEM[i]);
 				row.UseItemStyleForSubItems = false;
 
-				string str = item.getItemWithFformat(i);
+				string str = item.getItemWithFormat(i);
 				// 表示しない場合に、ハイフン挿入
 				if (!item.IsJudgeDisplay(podno, i))
 				{
 					str = DS10Constants.UN_USE_STR;
 				}
 				ListViewItem.ListViewSubItem value = row.SubItems.Add(str);
-				if (DS10Constants.isNGDsiplay() && !IsJudgement(item, podno, i))
+				if (DS10Constants.isNGDisplay() && !IsJudgement(item, podno, i))
 				{
 					value.ForeColor = Color.Red;
 				}

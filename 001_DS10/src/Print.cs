@@ -256,7 +256,7 @@ namespace DS10
                 // Red appears only when NG display is on and the item fails.
                 br = brushes[0];
                 // ＯＫ NG表示を参考書いて？ブラシ変更
-                if (DS10Constants.isNGDsiplay())
+                if (DS10Constants.isNGDisplay())
                 {
                     if (!Flag)
                     {
@@ -268,7 +268,7 @@ namespace DS10
                     }
                 }
 
-                str = item.getItemWithFformat(j);
+                str = item.getItemWithFormat(j);
                 // 表示しない場合に、ハイフン挿入
                 if (!item.IsJudgeDisplay(podno, j))
                 {
@@ -536,7 +536,7 @@ namespace DS10
         private void DrawOkNg(PrintPageEventArgs e, Font font, int podNo, int xPos, int yPos)
         {
             // With NG display off, no overall mark is printed at all, not even OK.
-            if (!DS10Constants.isNGDsiplay())
+            if (!DS10Constants.isNGDisplay())
             {
                 return;
             }
@@ -649,7 +649,7 @@ namespace DS10
 
                 br = brushes[0];
                 // ＯＫ NG表示を参考書いて？ブラシ変更
-                if (DS10Constants.isNGDsiplay())
+                if (DS10Constants.isNGDisplay())
                 {
                     if (!Flag)
                     {
@@ -661,7 +661,7 @@ namespace DS10
                     }
                 }
 
-                str = item.getItemWithFformat(j);
+                str = item.getItemWithFormat(j);
                 // 表示しない場合に、ハイフン挿入
                 if (!item.IsJudgeDisplay(podno, j))
                 {

@@ -96,7 +96,7 @@ namespace DS10
 		public void UpDateListView()
 		{
 			comboBox_Lang.SelectedIndex = (DS10Constants.OS_LANG >= 0 && DS10Constants.OS_LANG < comboBox_Lang.Items.Count) ? DS10Constants.OS_LANG : 0;
-			checkBox_NG.Checked = DS10Constants.isNGDsiplay();
+			checkBox_NG.Checked = DS10Constants.isNGDisplay();
 			radioButton_Manual.Checked = DS10Constants.IsCommPortManual();
 			radioButton_Auto.Checked = !DS10Constants.IsCommPortManual();
 			numericUpDown_CommNum.Value = Math.Max(1, Math.Min(99, DS10Constants.GetCommNum()));

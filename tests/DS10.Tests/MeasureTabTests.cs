@@ -73,7 +73,7 @@ namespace DS10.Tests
 
 			// The pots' sections written straight to a file read as those in the saved one.
 			var io = TestUi.Get<AnalyzeFileIO>(DS10Constants.GetAnalyzeDataItem(), "mAnalyzeFileIO");
-			Assert.True(io.saveDS10M_AnaluzeData_DS10S(path + ".pots"));
+			Assert.True(io.saveDS10M_AnalyzeData_DS10S(path + ".pots"));
 			Assert.Equal(lines.Skip(Array.IndexOf(lines, "[DS10M_ANALYZE_SET]")).Take(42), File.ReadAllLines(path + ".pots"));
 		}
 

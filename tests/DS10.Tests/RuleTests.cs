@@ -48,10 +48,10 @@ namespace DS10.Tests
 
 			File.WriteAllLines(path, new[] { "2" }.Concat(lines.Skip(1)));
 			Assert.Equal(new[] { "This file was saved by an older version and cannot be read." },
-				TestUi.Answering(() => Assert.False(file.ReadMaurementFile_DS10M(path))));
+				TestUi.Answering(() => Assert.False(file.ReadMeasurementFile_DS10M(path))));
 			File.WriteAllLines(path, new[] { "x" }.Concat(lines.Skip(1)));
 			Assert.Equal(new[] { "This file is not a DS-10S measurement file." },
-				TestUi.Answering(() => Assert.False(file.ReadMaurementFile_DS10M(path))));
+				TestUi.Answering(() => Assert.False(file.ReadMeasurementFile_DS10M(path))));
 
 			// Row 0 without channel 4 reads it as 0; the blank row 5 ends the samples early and
 			// leaves the buffer behind it as it was.
@@ -61,7 +61,7 @@ namespace DS10.Tests
 			ushort[,] pf = DS10Constants.GetRcvBuff_PF();
 			pf[3, 0] = 7;
 			pf[0, 5] = 7;
-			Assert.True(file.ReadMaurementFile_DS10M(path));
+			Assert.True(file.ReadMeasurementFile_DS10M(path));
 			Assert.Equal(new ushort[] { 250, 250, 64000, 0 }, new[] { pf[0, 0], pf[1, 0], pf[2, 0], pf[3, 0] });
 			Assert.Equal(7, pf[0, 5]);
 			Assert.Equal(12, DS10Constants.GetRcvDataSize());
@@ -69,7 +69,7 @@ namespace DS10.Tests
 			// A pot's dip time written with a point is in seconds, for pot 2 as for pot 1.
 			lines[Array.IndexOf(lines, "[DS10M_MEASURE_ANALYZE_DATA]") + 2] = "160,2.5,231,10,10,10,10";
 			File.WriteAllLines(path, lines);
-			Assert.True(file.ReadMaurementFile_DS10M(path));
+			Assert.True(file.ReadMeasurementFile_DS10M(path));
 			DS10Constants.SetPodNo_Index(1);
 			Assert.Equal("25", DS10Constants.GetAnalyzeDataItem().getItem(1));
 			DS10Constants.SetPodNo_Index(0);
