@@ -232,12 +232,12 @@ namespace DS10
             if (DS10Constants.FILE_VER < 100)
             {
                 //DS10Mのデータを読込
-                ret = mAnalyzeFileIO.readAnalyzeTblToFile_DS10M(fileName);
+                ret = mAnalyzeFileIO.readAnalyzeTblFromFile_DS10M(fileName);
             }
             // ret is overwritten by each read, so only the last read performed decides the result,
             // and earlier failures are not reported.
-            ret = mAnalyzeFileIO.readOvenTblToFile(fileName);         //OvenTbl    読込
-            ret = mAnalyzeFileIO.readReflowTblToFile(fileName);       //ReflowTbl  読込
+            ret = mAnalyzeFileIO.readOvenTblFromFile(fileName);         //OvenTbl    読込
+            ret = mAnalyzeFileIO.readReflowTblFromFile(fileName);       //ReflowTbl  読込
 
             
             if (DS10Constants.FILE_VER >= 100)
@@ -263,28 +263,28 @@ namespace DS10
         }
         public void GetRangeType(ArrayList arrayList)
         {
-            mAnalyzeFileIO.getRangeTypeFormAnalyzeSetTbl(arrayList);
+            mAnalyzeFileIO.getRangeTypeFromAnalyzeSetTbl(arrayList);
         }
         public void GetUnit(ArrayList arrayList)
         {
-            mAnalyzeFileIO.getUnitFormAnalyzeSetTbl(arrayList);
+            mAnalyzeFileIO.getUnitFromAnalyzeSetTbl(arrayList);
         }
         public void GetTitle(ArrayList arrayList)
         {
-            mAnalyzeFileIO.getTitleFormAnalyzeSetTbl(arrayList);
+            mAnalyzeFileIO.getTitleFromAnalyzeSetTbl(arrayList);
         }
         //判定値書込み
         public void SetValue(int index, string data)
         {
-            mAnalyzeFileIO.setValueFormAnalyzeSetTbl_WhereIndex(index, data);           
+            mAnalyzeFileIO.setValueToAnalyzeSetTbl_WhereIndex(index, data);           
         }
         public void SetRange(int index, string data)
         {
-            mAnalyzeFileIO.setRangeFormAnalyzeSetTbl_WhereIndex(index, data);
+            mAnalyzeFileIO.setRangeToAnalyzeSetTbl_WhereIndex(index, data);
         }
         public void SetRangeType(int index, string data)
         {
-            mAnalyzeFileIO.setRangeTypeFormAnalyzeSetTbl_WhereIndex(index, data);
+            mAnalyzeFileIO.setRangeTypeToAnalyzeSetTbl_WhereIndex(index, data);
         }
 
         //    DS10M  判定値読取り
@@ -315,17 +315,17 @@ namespace DS10
         public void SetValue_DS10M(int index, string data)
         {
             int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
-            mAnalyzeFileIO.setValueFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
+            mAnalyzeFileIO.setValueToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
         public void SetRange_DS10M(int index, string data)
         {
             int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
-            mAnalyzeFileIO.setRangeFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
+            mAnalyzeFileIO.setRangeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
         public void SetRangeType_DS10M(int index, string data)
         {
             int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
-            mAnalyzeFileIO.setRangeTypeFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
+            mAnalyzeFileIO.setRangeTypeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
 
         //判定処理
@@ -345,7 +345,7 @@ namespace DS10
         }
         public void SetDate(string date)
         {
-            mAnalyzeFileIO.setDateFormReflowSetTbl(date);
+            mAnalyzeFileIO.setDateToReflowSetTbl(date);
         }
         //計測者名
         public string GetName()
@@ -379,12 +379,12 @@ namespace DS10
         //リフロー設定
         public void SetReflowData(string date, string measurer, string machineName, string convSpeed, string O2Conc, string PreheatNum)
         {
-            mAnalyzeFileIO.setDateFormReflowSetTbl(date);
-            mAnalyzeFileIO.setNameFormReflowSetTbl(measurer);
-            mAnalyzeFileIO.setMachineNameFormReflowSetTbl(machineName);
-            mAnalyzeFileIO.setConvSpeedFormReflowSetTbl(convSpeed);
-            mAnalyzeFileIO.setO2ConcFormReflowSetTbl(O2Conc);
-            mAnalyzeFileIO.setPreheatNumberFormReflowSetTbl(PreheatNum);
+            mAnalyzeFileIO.setDateToReflowSetTbl(date);
+            mAnalyzeFileIO.setNameToReflowSetTbl(measurer);
+            mAnalyzeFileIO.setMachineNameToReflowSetTbl(machineName);
+            mAnalyzeFileIO.setConvSpeedToReflowSetTbl(convSpeed);
+            mAnalyzeFileIO.setO2ConcToReflowSetTbl(O2Conc);
+            mAnalyzeFileIO.setPreheatNumberToReflowSetTbl(PreheatNum);
         }
 
         //ゾーン温度取得
@@ -402,12 +402,12 @@ namespace DS10
             // Zone numbers start at 1 and the oven table index starts at 0, so zone 1 writes index
             // 0.
             int zoneNum_sub_1 = zoneNum - 1;
-            mAnalyzeFileIO.setTempFormOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
+            mAnalyzeFileIO.setTempToOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
         }
         public void SetLength(int zoneNum, string data)
         {
             int zoneNum_sub_1 = zoneNum - 1;
-            mAnalyzeFileIO.setLengthFormOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
+            mAnalyzeFileIO.setLengthToOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
         }
         public int GetFullLength(int PreheatNum)
         {

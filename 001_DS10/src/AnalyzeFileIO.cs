@@ -149,25 +149,25 @@ namespace DS10
 
 
             string tmp = folder + ANALYZE_SET_TBL;
-            if (!SaveCSVtoTable(mAnalyzeTbl, tmp, SEPARATOR))
+            if (!SaveTableToCSV(mAnalyzeTbl, tmp, SEPARATOR))
             {
                 return false;
             }
 
             tmp = folder + REFLOW_SET_TBL;
-            if (!SaveCSVtoTable(mReflowTbl, tmp, SEPARATOR))
+            if (!SaveTableToCSV(mReflowTbl, tmp, SEPARATOR))
             {
                 return false;
             }
 
             tmp = folder + OVEN_SET_TBL;
-            if (!SaveCSVtoTable(mOvenTbl, tmp, SEPARATOR))
+            if (!SaveTableToCSV(mOvenTbl, tmp, SEPARATOR))
             {
                 return false;
             }
 
             tmp = folder + ANALYZE_SET_TBL_DS10M;
-            if (!SaveCSVtoTable(mAnalyzeTbl_DS10M, tmp, SEPARATOR))
+            if (!SaveTableToCSV(mAnalyzeTbl_DS10M, tmp, SEPARATOR))
             {
                 return false;
             }
@@ -391,7 +391,7 @@ namespace DS10
             }
         }
 
-        public void getTitleFormAnalyzeSetTbl(ArrayList arrayList)
+        public void getTitleFromAnalyzeSetTbl(ArrayList arrayList)
         {
             arrayList.Clear();
 
@@ -401,7 +401,7 @@ namespace DS10
             }
         }
 
-        public void getRangeTypeFormAnalyzeSetTbl(ArrayList arrayList)
+        public void getRangeTypeFromAnalyzeSetTbl(ArrayList arrayList)
         {
             arrayList.Clear();
             string str;
@@ -414,7 +414,7 @@ namespace DS10
             }
         }
 
-        public void getUnitFormAnalyzeSetTbl(ArrayList arrayList)
+        public void getUnitFromAnalyzeSetTbl(ArrayList arrayList)
         {
             arrayList.Clear();
 
@@ -424,20 +424,20 @@ namespace DS10
             }
         }
 
-        public void setValueFormAnalyzeSetTbl_WhereIndex(int index, string data)
+        public void setValueToAnalyzeSetTbl_WhereIndex(int index, string data)
         {
             // index is a row number in the table. An index past the last row throws.
             mAnalyzeTbl.Rows[index][(int)ANALYZE_SET_TBL_POS.Value] = data;
             mAnalyzeTbl.AcceptChanges();
         }
 
-        public void setRangeFormAnalyzeSetTbl_WhereIndex(int index, string data)
+        public void setRangeToAnalyzeSetTbl_WhereIndex(int index, string data)
         {
             mAnalyzeTbl.Rows[index][(int)ANALYZE_SET_TBL_POS.Range] = data;
             mAnalyzeTbl.AcceptChanges();
         }
 
-        public void setRangeTypeFormAnalyzeSetTbl_WhereIndex(int index, string data)
+        public void setRangeTypeToAnalyzeSetTbl_WhereIndex(int index, string data)
         {
             mAnalyzeTbl.Rows[index][(int)ANALYZE_SET_TBL_POS.RangeType] = data;
             mAnalyzeTbl.AcceptChanges();
@@ -514,7 +514,7 @@ namespace DS10
             return true;
         }
 
-        public bool readAnalyzeTblToFile(string fileName)
+        public bool readAnalyzeTblFromFile(string fileName)
         {
             string[] lines;
             lines = System.IO.File.ReadAllLines(fileName);
@@ -556,7 +556,7 @@ namespace DS10
             // of those rows must already exist.
             for (int i = 0; i < (int)ANALYZE_SET_TBL_POS_DS10M.Size; i++)
             {
-                SetAnalyzeTblToFile(i, lines[index]);
+                SetAnalyzeTblFromFile(i, lines[index]);
                 index++;
                 if (index >= maxLine)
                 {
@@ -595,7 +595,7 @@ namespace DS10
             return Bres;
         }
 
-        private void SetAnalyzeTblToFile(int index, string line)
+        private void SetAnalyzeTblFromFile(int index, string line)
         {
             string[] parameters;
 
@@ -766,7 +766,7 @@ namespace DS10
             }
         }
 
-        private bool SaveCSVtoTable(DataTable dt, string fileName, string separator)
+        private bool SaveTableToCSV(DataTable dt, string fileName, string separator)
         {
             bool hasHeader = true;
             // Always returns true. Exceptions from SaveToCSV reach the caller.
@@ -895,7 +895,7 @@ namespace DS10
             }
         }
 
-        public void setTempFormOvenSetTbl_WhereIndex(int index, string data)
+        public void setTempToOvenSetTbl_WhereIndex(int index, string data)
         {
             DataRow dr = mOvenTbl.Rows[index];
             // The five preheat rows 0..4 get zone number index+1 and type 0. The dip rows 5 and 6
@@ -923,7 +923,7 @@ namespace DS10
             mOvenTbl.AcceptChanges();
         }
 
-        public void setLengthFormOvenSetTbl_WhereIndex(int index, string data)
+        public void setLengthToOvenSetTbl_WhereIndex(int index, string data)
         {
             DataRow dr = mOvenTbl.Rows[index];
 
@@ -1014,7 +1014,7 @@ namespace DS10
             return true;
         }
 
-        public bool readOvenTblToFile(string fileName)
+        public bool readOvenTblFromFile(string fileName)
         {
             string[] lines;
             lines = System.IO.File.ReadAllLines(fileName);
@@ -1052,7 +1052,7 @@ namespace DS10
             // Reads up to 7 oven lines into rows 0..6 and stops at end of file.
             for (int i = 0; i < 7; i++)
             {
-                SetOvenTblToFile(i, lines[index]);
+                SetOvenTblFromFile(i, lines[index]);
                 index++;
                 if (index >= maxLine)
                 {
@@ -1065,7 +1065,7 @@ namespace DS10
             return true;
         }
 
-        private void SetOvenTblToFile(int index, string line)
+        private void SetOvenTblFromFile(int index, string line)
         {
             string[] parameters;
 
@@ -1205,7 +1205,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.Date].ToString();
         }
 
-        public void setDateFormReflowSetTbl(string data)
+        public void setDateToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.Date] = data;
             mReflowTbl.AcceptChanges();
@@ -1216,7 +1216,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.Name].ToString();
         }
 
-        public void setNameFormReflowSetTbl(string data)
+        public void setNameToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.Name] = data;
             mReflowTbl.AcceptChanges();
@@ -1227,7 +1227,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.MachineName].ToString();
         }
 
-        public void setMachineNameFormReflowSetTbl(string data)
+        public void setMachineNameToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.MachineName] = data;
             mReflowTbl.AcceptChanges();
@@ -1238,7 +1238,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.ConveyorSpeed].ToString();
         }
 
-        public void setConvSpeedFormReflowSetTbl(string data)
+        public void setConvSpeedToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.ConveyorSpeed] = data;
             mReflowTbl.AcceptChanges();
@@ -1249,7 +1249,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.O2_Conc].ToString();
         }
 
-        public void setO2ConcFormReflowSetTbl(string data)
+        public void setO2ConcToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.O2_Conc] = data;
             mReflowTbl.AcceptChanges();
@@ -1265,7 +1265,7 @@ namespace DS10
             return mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.PreheatNumber].ToString();
         }
 
-        public void setPreheatNumberFormReflowSetTbl(string data)
+        public void setPreheatNumberToReflowSetTbl(string data)
         {
             mReflowTbl.Rows[0][(int)REFLOW_SET_TBL_POS.PreheatNumber] = data;
             mReflowTbl.AcceptChanges();
@@ -1341,7 +1341,7 @@ namespace DS10
             return true;
         }
 
-        public bool readReflowTblToFile(string fileName)
+        public bool readReflowTblFromFile(string fileName)
         {
             string[] lines;
             lines = System.IO.File.ReadAllLines(fileName);
@@ -1377,14 +1377,14 @@ namespace DS10
             }
 
             // Only the first data line after the header is read, into row 0.
-            SetReflowTblToFile(0, lines[index]);
+            SetReflowTblFromFile(0, lines[index]);
 
             mReflowTbl.AcceptChanges();
 
             return true;
         }
 
-        private void SetReflowTblToFile(int index, string line)
+        private void SetReflowTblFromFile(int index, string line)
         {
             string[] parameters;
 
@@ -2149,7 +2149,7 @@ namespace DS10
             }
         }
 
-        public void setValueFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
+        public void setValueToAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
         {
             string strPodNo = pod_no.ToString();
 
@@ -2174,7 +2174,7 @@ namespace DS10
             mAnalyzeTbl_DS10M.AcceptChanges();
         }
 
-        public void setRangeFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
+        public void setRangeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
         {
             string strPodNo = pod_no.ToString();
             int iWhereIndex = 0;
@@ -2194,7 +2194,7 @@ namespace DS10
             mAnalyzeTbl_DS10M.AcceptChanges();
         }
 
-        public void setRangeTypeFormAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
+        public void setRangeTypeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(int pod_no, int index, string data)
         {
             string strPodNo = pod_no.ToString();
             int iWhereIndex = 0;
@@ -2214,7 +2214,7 @@ namespace DS10
             mAnalyzeTbl_DS10M.AcceptChanges();
         }
 
-        public bool readAnalyzeTblToFile_DS10M(string fileName)
+        public bool readAnalyzeTblFromFile_DS10M(string fileName)
         {
             string[] lines;
             lines = System.IO.File.ReadAllLines(fileName);
@@ -2254,7 +2254,7 @@ namespace DS10
             // one item for all pods.
             for (int i = 0; i < (int)ANALYZE_SET_TBL_POS_DS10M.Size; i++)
             {
-                SetAnalyzeTblToFile_DS10M(i, lines[index]);
+                SetAnalyzeTblFromFile_DS10M(i, lines[index]);
                 index++;
                 if (index >= maxLine)
                 {
@@ -2264,7 +2264,7 @@ namespace DS10
             return true;
         }
 
-        private void SetAnalyzeTblToFile_DS10M(int index, string line)
+        private void SetAnalyzeTblFromFile_DS10M(int index, string line)
         {
             string[] parameters = line.Split(',');
 
