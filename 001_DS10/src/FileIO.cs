@@ -55,7 +55,7 @@ namespace DS10
         {
             string fileName = string.Empty;
             // False when the user cancels the dialog.
-            if (!GetDataFileFolder(ref fileName))
+            if (!GetDataFileName(ref fileName))
                 return false;
 
             if (fileName.Length < 1)
@@ -192,7 +192,7 @@ namespace DS10
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        private bool GetDataFileFolder(ref string fileName)
+        private bool GetDataFileName(ref string fileName)
         {
             var dlg = new OpenFileDialog();
 
@@ -382,7 +382,7 @@ namespace DS10
         public bool ReadMeasurementFile_Dual()
         {
             string fileName = string.Empty;
-            if (!GetDataFileFolder(ref fileName))
+            if (!GetDataFileName(ref fileName))
                 return false;
            
             if (fileName.Length < 1)

@@ -116,7 +116,7 @@ namespace DS10
             logo.Dispose();
 
             // リフトオフ時間
-            string occupancyStr = String.Empty;
+            string potTitleStr = String.Empty;
             string string1 = Properties.Resources.Print_Title2;
             int podno = 0;
             int xPos, yPos;
@@ -128,13 +128,13 @@ namespace DS10
             {
                 DS10Constants.SetPodNo_Index(i);
                 podno = i + 1;
-                occupancyStr = String.Format(Properties.Resources.Print_Title2_2, podno);
+                potTitleStr = String.Format(Properties.Resources.Print_Title2_2, podno);
 
                 // Each pod heading sits at 140 * podno + 15. Pod 1 is at 155 and pod 5 at 715. The
                 // seven value rows then run 15 apart, so pod 5 ends near 835, just above the oven
                 // block.
                 int yPos0 = PT * podno + RS;
-                e.Graphics.DrawString(occupancyStr + string1, f, Brushes.Black, PL, yPos0);
+                e.Graphics.DrawString(potTitleStr + string1, f, Brushes.Black, PL, yPos0);
                 // 393 is the same column the value figures use, so the OK/NG mark lines up above
                 // them.
                 xPos = 393;
@@ -201,7 +201,7 @@ namespace DS10
 
             // pt is the absolute top of this pod's table. Rows are placed at pt + 15 * (row +
             // yIndex).
-            int TopPo =  pt;
+            int TopPos =  pt;
             string str = String.Empty;
             string[] strarray = {
                                 Properties.Resources.MeasureListView_UserControl_Item1_PF,      // 0.Lift-off Time
@@ -217,7 +217,7 @@ namespace DS10
             for (int i = 0; i < strarray.Length; i++)
             {
                 e.Graphics.DrawString(strarray[i], f, Brushes.Black,
-                    PL + 3, TopPo + RS * (i + yIndex));
+                    PL + 3, TopPos + RS * (i + yIndex));
             }
 
             AnalyzeDataItem item = DS10Constants.GetAnalyzeDataItem();
@@ -275,7 +275,7 @@ namespace DS10
                     str = DS10Constants.UN_USE_STR;
                 }
                 e.Graphics.DrawString(str, f, br,
-                    XP1, TopPo + RS * (j + yIndex));
+                    XP1, TopPos + RS * (j + yIndex));
 
             }
             // ジャッジラインを表示
@@ -290,7 +290,7 @@ namespace DS10
                 for (int j = 0; j < range.Count; j++)
                 {
                     e.Graphics.DrawString(range[j].ToString(), f, br,
-                    xPos2, TopPo + RS * (j + yIndex));
+                    xPos2, TopPos + RS * (j + yIndex));
                 }
             }
             brushes[0].Dispose();
@@ -313,51 +313,51 @@ namespace DS10
                                 Properties.Resources.ReflowOven_Title6,      // 6.加熱ゾーン数
                                 Properties.Resources.ReflowOven_Title5       // 5.加熱ゾーン長
                         };
-            int TopPo = pt;
+            int TopPos = pt;
             // 項目名表示
             for (int i = 0; i < str.Length; i++)
             {
                 e.Graphics.DrawString(str[i], f, Brushes.Black,
-                    PL + 3, TopPo + RS * (i + yIndex) + 5);
+                    PL + 3, TopPos + RS * (i + yIndex) + 5);
             }
             string value;
             AnalyzeDataItem item = DS10Constants.GetAnalyzeDataItem();
             // 日付取り出し
             value = item.GetDate();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // 氏名取り出し
             value = item.GetName();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // 炉名取り出し
             value = item.GetMachineName();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // 炉速度取り出し
             value = item.GetConvSpeed();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // O2濃度取り出し
             value = item.GetO2Conc();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // 予熱層数
             value = item.GetPreheatNumber();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
             yIndex++;
             // The zone count is parsed from the same text that was just printed. It sets both the
             // total-length value and how many zone columns follow.
-            int setDipCount = DS10Constants.getStringToInt(value);
-            value = item.GetFullLength(setDipCount).ToString();
+            int preheatZoneCount = DS10Constants.getStringToInt(value);
+            value = item.GetFullLength(preheatZoneCount).ToString();
             e.Graphics.DrawString(value, f, Brushes.Black,
-                PL + XP1 + 3, TopPo + RS * (yIndex) + 5);
+                PL + XP1 + 3, TopPos + RS * (yIndex) + 5);
                  // This increment plus the next one leaves one blank row between the settings and
                  // the zone table.
                  yIndex++;
@@ -366,15 +366,15 @@ namespace DS10
             {
                 value = Properties.Resources.SetOvenInfo_ListTitle1;
                e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + 3, TopPo + RS * (yIndex) + 5);
+                    PL + 3, TopPos + RS * (yIndex) + 5);
 
                value = Properties.Resources.SetOvenInfo_ListTitle2;
                e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + 3, TopPo + RS * (yIndex+1) + 5);
+                    PL + 3, TopPos + RS * (yIndex+1) + 5);
 
                value = Properties.Resources.SetOvenInfo_ListTitle3;
                e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + 3, TopPo + RS * (yIndex+2) + 5);
+                    PL + 3, TopPos + RS * (yIndex+2) + 5);
 
                 ArrayList temp = new ArrayList();
                 item.GetTemp(temp);
@@ -385,41 +385,41 @@ namespace DS10
                 int xw = 145 + 45 + 5 + 5;
                 int yw = 65;
                 int i = 0;
-                // temp and length must have at least setDipCount entries. A zone count of 0 or
+                // temp and length must have at least preheatZoneCount entries. A zone count of 0 or
                 // less draws no zone columns, but the Dip columns still follow.
-                for (i = 0; i < setDipCount; i++)
+                for (i = 0; i < preheatZoneCount; i++)
                 {
                     value = String.Format("{0}", i + 1);
                     e.Graphics.DrawString(value, f, Brushes.Black,
-                        PL + xw + (yw * i), TopPo + RS * (yIndex) + 5);
+                        PL + xw + (yw * i), TopPos + RS * (yIndex) + 5);
 
                     value = temp[i].ToString();
                     e.Graphics.DrawString(value, f, Brushes.Black,
-                        PL + xw + (yw * i), TopPo + RS * (yIndex+1) + 5);
+                        PL + xw + (yw * i), TopPos + RS * (yIndex+1) + 5);
 
                     value = length[i].ToString();
                     e.Graphics.DrawString(value, f, Brushes.Black,
-                        PL + xw + (yw * i), TopPo + RS * (yIndex+2) + 5);
+                        PL + xw + (yw * i), TopPos + RS * (yIndex+2) + 5);
                 }
 
                 // Dip columns start half a column after the last zone. With three zones, Dip1 is
                 // at 270 + 195 + 32 = 497 and Dip2 at 562.
                 value = "Dip1";
                 e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + xw + (yw * i) + (yw / 2), TopPo + RS * (yIndex) + 5);
+                    PL + xw + (yw * i) + (yw / 2), TopPos + RS * (yIndex) + 5);
                 // Dip temperatures are read from the fixed slots 5 and 6 whatever the zone count,
                 // so temp must hold at least seven entries. Dip columns print no length.
                 value = temp[5].ToString();
                 e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + xw + (yw * i) + (yw / 2), TopPo + RS * (yIndex+1) + 5);
+                    PL + xw + (yw * i) + (yw / 2), TopPos + RS * (yIndex+1) + 5);
 
                 i++;
                 value = "Dip2";
                 e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + xw + (yw * i) + (yw / 2), TopPo + RS * (yIndex) + 5);
+                    PL + xw + (yw * i) + (yw / 2), TopPos + RS * (yIndex) + 5);
                 value = temp[6].ToString();
                 e.Graphics.DrawString(value, f, Brushes.Black,
-                    PL + xw + (yw * i) + (yw / 2), TopPo + RS * (yIndex+1) + 5);
+                    PL + xw + (yw * i) + (yw / 2), TopPos + RS * (yIndex+1) + 5);
 
             }
         }
@@ -501,10 +501,10 @@ namespace DS10
 
             // リフトオフ時間
             int podno = DS10Constants.GetPodNo_Index() + 1;
-            string occupancyStr = String.Format(Properties.Resources.Print_Title2_2,podno);
+            string potTitleStr = String.Format(Properties.Resources.Print_Title2_2,podno);
             string string1 = Properties.Resources.Print_Title2;
             // The pod heading is at 150 + 30 = 180, and the separator at 210.
-            e.Graphics.DrawString(occupancyStr + string1, f, Brushes.Black,
+            e.Graphics.DrawString(potTitleStr + string1, f, Brushes.Black,
                 PL, PT + RS);
             int xPos = 393;
             int yPos = PT + RS;
@@ -569,21 +569,21 @@ namespace DS10
 
             // Recomputed below. The date row uses the current yIndex, and then yIndex advances so
             // the items start one row lower.
-            int TopPo = PT+RS * yIndex + 5;
+            int TopPos = PT+RS * yIndex + 5;
 
            
             // 日付文字列の横文字
             string str;
-            TopPo = PT + RS * yIndex + 5;
+            TopPos = PT + RS * yIndex + 5;
             {
                 str = Properties.Resources.ItemT;
                 e.Graphics.DrawString(str, f, Brushes.Black,
-                    PL + 3, TopPo);
+                    PL + 3, TopPos);
 
                 
                 str = DateTime.Now.ToString();
                 e.Graphics.DrawString(str, f, Brushes.Black,
-                    393, TopPo);
+                    393, TopPos);
                 // From here on, yIndex points at the first item row. Both the item rows and the
                 // range rows depend on this increment.
                 yIndex++;
@@ -743,9 +743,9 @@ namespace DS10
             yIndex++;
             // The zone count drives both the total length and the number of zone columns drawn
             // below.
-            int setDipCount = DS10Constants.getStringToInt(value);
+            int preheatZoneCount = DS10Constants.getStringToInt(value);
 
-            value = item.GetFullLength(setDipCount).ToString();
+            value = item.GetFullLength(preheatZoneCount).ToString();
             e.Graphics.DrawString(value, f, Brushes.Black,
                 393, PT + RS * (yIndex) + 5);
             yIndex++;
@@ -773,9 +773,9 @@ namespace DS10
                 int xw = 145+45+5+5;
                 int yw = 65;
                 int i = 0;
-                // temp and length need at least setDipCount entries, and temp needs slots 5 and 6
+                // temp and length need at least preheatZoneCount entries, and temp needs slots 5 and 6
                 // for the Dip columns.
-                for (i = 0; i <setDipCount ; i++)
+                for (i = 0; i <preheatZoneCount ; i++)
                 {
                     value = String.Format("{0}", (i + 1));
                     e.Graphics.DrawString(value, f, Brushes.Black,
