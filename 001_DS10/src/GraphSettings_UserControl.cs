@@ -10,9 +10,9 @@ namespace DS10
         {
             InitializeComponent();
             InitCtrl();
-            InitNumric();
+            InitNumeric();
 
-            // The handlers are attached only after InitNumric, so loading the stored maxima into
+            // The handlers are attached only after InitNumeric, so loading the stored maxima into
             // the boxes does not call SetGraphMaxX or SetGraphMaxY back.
             numericUpDown_XAxis.ValueChanged += new EventHandler(numericUpDown_XAxis_ValueChanged);
             numericUpDown_YAxis.ValueChanged += new EventHandler(numericUpDown_YAxis_ValueChanged);
@@ -140,7 +140,7 @@ namespace DS10
         /// 350. An in-range value that is not a multiple of the increment, such as 250 for X, is
         /// kept as is.
         /// </summary>
-        private void InitNumric()
+        private void InitNumeric()
         {
             int wInt = 0;
 

@@ -39,7 +39,7 @@ namespace DS10
 
             if ((pfd != null))
             {
-                SynchrSacle();
+                SyncScale();
                 DrawProfile();
             }
         }
@@ -48,7 +48,7 @@ namespace DS10
         /// <summary>
         /// Takes all four axis limits from the parent; the zoom view is not touched.
         /// </summary>
-        private void SynchrSacle()
+        private void SyncScale()
         {
             Prof.ChartAreas[0].AxisX.Maximum = mParent.GetGraphXMax();
             Prof.ChartAreas[0].AxisX.Minimum = mParent.GetGraphXMin();
@@ -82,7 +82,7 @@ namespace DS10
 
         public void UpDate_DualGraph_Scale()
         {
-            SynchrSacle();
+            SyncScale();
         }
 
 

@@ -323,7 +323,7 @@ namespace DS10
 			int subindex = e.subitem_index;
 			string title = e.Title;
 			string data	 = e.data;
-			int arryIndex = 0;
+			int rangeType = 0;
 			AnalyzeDataItem dataItem = DS10Constants.GetAnalyzeDataItem();
 
 			if (subindex == 3)
@@ -335,25 +335,25 @@ namespace DS10
 				// same as the plus/minus entry.
 				if (data.Equals(Properties.Resources.RENGE_TYPE_PM_STR))
 				{
-					arryIndex = 0;
+					rangeType = 0;
 					isSetRangeValue = false;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_MAX_STR))
 				{
-					arryIndex = 1;
+					rangeType = 1;
 					isSetRangeValue = true;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_MIN_STR))
 				{
-					arryIndex = 2;
+					rangeType = 2;
 					isSetRangeValue = true;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_UNUSE))
 				{
-					arryIndex = 3;
+					rangeType = 3;
 					isSetRangeValue = true;
 				}
-				dataItem.SetRangeType_DS10M(index, arryIndex.ToString());
+				dataItem.SetRangeType_DS10M(index, rangeType.ToString());
 
 				// Every type except plus/minus resets the range to "0"; the reference value is
 				// left as it is.

@@ -2,7 +2,7 @@ namespace SynoRa
 {
     public class Constants
     {
-        public static int MAIN_WND_TYPE    = (int)MAIN_WND_TYPR_NUM.Bt_Three;
+        public static int MAIN_WND_TYPE    = (int)MAIN_WND_TYPE_NUM.Bt_Three;
         public static int USB_INSTALL_FUNC = (int)USB_INSTALL_FUNC_NUM.DS10;
 
         /// <summary>
@@ -10,7 +10,7 @@ namespace SynoRa
         /// </summary>
         public static System.Windows.ResourceDictionary RCMUSB_ResourceDictionary = null;
 
-        public enum MAIN_WND_TYPR_NUM
+        public enum MAIN_WND_TYPE_NUM
         {
             Bt_Two = 0,
             Bt_Three = 1,

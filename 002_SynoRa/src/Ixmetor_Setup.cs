@@ -247,7 +247,7 @@ namespace SynoRa{
             // defaults, whatever this object currently holds.
             Ixmetor_Setup setting = new Ixmetor_Setup();
 
-            string xmlDir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + XML_FileName;
+            string xmlPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + XML_FileName;
 
             try
             {
@@ -255,7 +255,7 @@ namespace SynoRa{
 
                 // Passing false as the second argument overwrites any existing file.
                 // UTF8Encoding(false) writes the file without a byte order mark.
-                using (var sw = new StreamWriter(xmlDir, false, new UTF8Encoding(false)))
+                using (var sw = new StreamWriter(xmlPath, false, new UTF8Encoding(false)))
                 {
                     // The using block flushes and closes the file before "OK" is shown.
                     serializer.Serialize(sw, setting);
@@ -277,14 +277,14 @@ namespace SynoRa{
 
             // This is the same path Write uses, so Read finds the file beside the program that
             // Write created.
-            string xmlDir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + XML_FileName;
+            string xmlPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + XML_FileName;
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(Ixmetor_Setup));
                 XmlReaderSettings settings = new XmlReaderSettings();
                 // Encoding.UTF8 reads the BOM-less file that Write produces, and it also reads a
                 // file saved with a BOM.
-                using (StreamReader streamReader = new StreamReader(xmlDir, Encoding.UTF8))
+                using (StreamReader streamReader = new StreamReader(xmlPath, Encoding.UTF8))
                 using (XmlReader xmlReader = XmlReader.Create(streamReader, settings))
                 {
                     // An array element in the file replaces the whole default array, so its length

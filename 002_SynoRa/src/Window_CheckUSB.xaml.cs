@@ -41,7 +41,7 @@ namespace SynoRa
             MsgLabel.Content = msg1;
         }
 
-        private void OnCanceClick(object sender, EventArgs e)
+        private void OnCancelClick(object sender, EventArgs e)
         {
             _timer.Stop();
             System.Threading.Thread.Sleep(200);
@@ -77,12 +77,12 @@ namespace SynoRa
         // ----------------------------------------------
         private void DoEvents()
         {
-            DispatcherFrame fram = new DispatcherFrame();
+            DispatcherFrame frame = new DispatcherFrame();
             DispatcherOperationCallback cb = new DispatcherOperationCallback(ExitFrames);
             // Background runs below Render, so pending painting finishes before ExitFrames ends
             // the frame.
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, cb, fram);
-            Dispatcher.PushFrame(fram);
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, cb, frame);
+            Dispatcher.PushFrame(frame);
         }
 
         // ----------------------------------------------
