@@ -63,7 +63,7 @@ namespace DS10
         {
             // Only the currently selected pod's row and the sampling time are copied; the other
             // pods keep their own values.
-            int pod_no = (int)DS10Constants.GetPodNo_Index();
+            int pod_no = DS10Constants.GetPodNo_Index();
             mSamplingTime = item.mSamplingTime;
             for (int n = 0; n < LIST_ITEM_NO; ++n)
             {
@@ -101,7 +101,7 @@ namespace DS10
         }
         public string getItem(int index)
         {
-            int pod_no = (int)DS10Constants.GetPodNo_Index();
+            int pod_no = DS10Constants.GetPodNo_Index();
             return mItem[pod_no,index];
         }
         /// <summary>
@@ -111,7 +111,7 @@ namespace DS10
         /// </summary>
         public string getItemWithFormat(int index)
         {
-            int pod_no = (int)DS10Constants.GetPodNo_Index();
+            int pod_no = DS10Constants.GetPodNo_Index();
             if (null == mItem[pod_no, index])
             {
                 return string.Empty;
@@ -292,39 +292,39 @@ namespace DS10
         {
             // The pod index is 0-based and the DS10M tables are keyed from 1, so index 0 becomes
             // PodNo 1.
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.getValueFromAnalyzeSetTbl_DS10M(PodNo, arrayList);
         }
         public void GetRange_DS10M(ArrayList arrayList)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.getRangeFromAnalyzeSetTbl_DS10M(PodNo, arrayList);
         }
         public void GetRangeType_DS10M(ArrayList arrayList)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.getRangeTypeFromAnalyzeSetTbl_DS10M(PodNo, arrayList);
         }
         public void GetJudgementRange_DS10M(ArrayList arrayList)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.getJudgementRangeFromAnalyzeSetTbl_DS10M(PodNo, arrayList);
         }
 
         //判定値書込み
         public void SetValue_DS10M(int index, string data)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.setValueToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
         public void SetRange_DS10M(int index, string data)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.setRangeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
         public void SetRangeType_DS10M(int index, string data)
         {
-            int PodNo = (int)DS10Constants.GetPodNo_Index() + 1;
+            int PodNo = DS10Constants.GetPodNo_Index() + 1;
             mAnalyzeFileIO.setRangeTypeToAnalyzeSetTbl_DS10M_WherePodNoandIndex(PodNo, index, data);
         }
 

@@ -302,9 +302,9 @@ namespace DS10
             // Elapsed time is record count times the sampling interval in ms. For example, 100
             // records at 1500 ms is 150000 ms, which gives "2:30.0". The last part is hundredths
             // of a second, printed without zero padding.
-            int min = (int)(iRcvSize * iSamplingTime) / 60000;
-            int sec = (int)((iRcvSize * iSamplingTime - min * 60000) / 1000);
-            int msec = (int)((iRcvSize * iSamplingTime - min * 60000 - sec * 1000) / 10);
+            int min = (iRcvSize * iSamplingTime) / 60000;
+            int sec = (iRcvSize * iSamplingTime - min * 60000) / 1000;
+            int msec = (iRcvSize * iSamplingTime - min * 60000 - sec * 1000) / 10;
             String strtBuff = min.ToString() + ":" + sec.ToString("D2") + "." + msec.ToString();
 
             AnalyzeDataItem itemDate = DS10Constants.GetAnalyzeDataItem();
@@ -484,7 +484,7 @@ namespace DS10
             if (iLineLen < 1)
                 return false;
 
-            char _period = (char)'.';
+            char _period = '.';
             for (int i = 0; i < iLineLen; i++)
             {
                 if (_period.Equals(line[i]))

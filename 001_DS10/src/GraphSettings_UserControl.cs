@@ -152,11 +152,11 @@ namespace DS10
             wInt = DS10Constants.GetGraphMaxX();
             if (60 <= wInt && wInt <= 600)
             {
-                numericUpDown_XAxis.Value = (decimal)DS10Constants.GetGraphMaxX();
+                numericUpDown_XAxis.Value = DS10Constants.GetGraphMaxX();
             }
             else
             {
-                numericUpDown_XAxis.Value = (decimal)(300);
+                numericUpDown_XAxis.Value = 300;
             }
 
             //Y軸最大値
@@ -167,11 +167,11 @@ namespace DS10
             wInt = DS10Constants.GetGraphMaxY();
             if (50 <= wInt  && wInt <= 350)
             {
-                numericUpDown_YAxis.Value = (decimal)DS10Constants.GetGraphMaxY();
+                numericUpDown_YAxis.Value = DS10Constants.GetGraphMaxY();
             }
             else
             {
-                numericUpDown_YAxis.Value = (decimal)(350);
+                numericUpDown_YAxis.Value = 350;
             }
         }
 

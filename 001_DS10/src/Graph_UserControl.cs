@@ -175,8 +175,8 @@ namespace DS10
             {
                 aPen = new System.Drawing.Pen(Prof.ChartAreas[0].BackColor);
             }
-            g.DrawLine(aPen, (int)mPoint.X, (int)Area_Y1, (int)mPoint.X, (int)Area_Y2);
-            g.DrawLine(aPen, (int)Area_X1, (int)mPoint.Y, (int)Area_X2, (int)mPoint.Y);
+            g.DrawLine(aPen, mPoint.X, (int)Area_Y1, mPoint.X, (int)Area_Y2);
+            g.DrawLine(aPen, (int)Area_X1, mPoint.Y, (int)Area_X2, mPoint.Y);
             aPen.Dispose();
 
         }
@@ -563,7 +563,7 @@ namespace DS10
             }
             else
             {
-                int quotient = (int)(totalTime / 60);
+                int quotient = totalTime / 60;
                 // Always rounds up to the next whole minute past the data, so 60 s of data gets
                 // 120, not 60.
                 Prof.ChartAreas[0].AxisX.Maximum = quotient * 60 + 60;
@@ -688,7 +688,7 @@ namespace DS10
         public void DrawAllGraph()
         {
 
-            Prof.ChartAreas[0].AxisX.Minimum = (double)0;
+            Prof.ChartAreas[0].AxisX.Minimum = 0;
    
 
             bool bAuto = DS10Constants.IsGraphAuto();

@@ -454,7 +454,7 @@ namespace DS10
 			this.CommandA();
 
 			// The Start of Transfer Command Transmission
-            byte[] cmndB = new byte[] { (byte)':', (byte)'B', (byte)0x0D, 0x0A };
+            byte[] cmndB = new byte[] { (byte)':', (byte)'B', 0x0D, 0x0A };
 			mPort.Write(cmndB, 0, 4);
 
 			string line = null;
@@ -489,7 +489,7 @@ namespace DS10
 
 			// The Start of Transfer Command Transmission
 			byte[] Res = new byte[0x40000];
-            byte[] cmndC = new byte[] { (byte)':', (byte)'C', (byte)0x0D, 0x0A };
+            byte[] cmndC = new byte[] { (byte)':', (byte)'C', 0x0D, 0x0A };
 
 			// add 2004/08/19	>>
 			ushort[,] prf = DS10Constants.GetRcvBuff();
@@ -553,7 +553,7 @@ namespace DS10
 		private void MemAllClr_Click(object sender, System.EventArgs e)
 		{
 			// Open DS-10S Port
-			byte[] cmndE = new byte[]{(byte)':', (byte)'E', (byte)0x0D, 0x0A};
+			byte[] cmndE = new byte[]{(byte)':', (byte)'E', 0x0D, 0x0A};
 
 			if (!this.DS10Open())
 			{
@@ -1012,7 +1012,7 @@ namespace DS10
 				Prof.ChartAreas[0].AxisX.Maximum = 60;
 			} else
 			{
-				Prof.ChartAreas[0].AxisX.Maximum = (double)(mlen/60 * 60 + 60);
+				Prof.ChartAreas[0].AxisX.Maximum = mlen/60 * 60 + 60;
 			}
 
 			// The Y axis is rounded up to the next multiple of 50 above the peak. A peak of 123.4
@@ -1022,7 +1022,7 @@ namespace DS10
 				Prof.ChartAreas[0].AxisY.Maximum = 50;
 			} else
 			{
-				Prof.ChartAreas[0].AxisY.Maximum = (double)((((int)(yMax / 50.0) + 1) * 50));
+				Prof.ChartAreas[0].AxisY.Maximum = ((int)(yMax / 50.0) + 1) * 50;
 			}
 		}
 		// add 2004/09/05 測定波形表示を最大にする <<
@@ -1158,7 +1158,7 @@ namespace DS10
 			// The printed height is the image height scaled by the ratio of printed width to page
 			// width. For example, page width 850 and left 80 give dspWidth 690, and an image 600
 			// high prints 487 high.
-			int dspHeight = (int)(((double)dspWidth / (double)e.Graphics.VisibleClipBounds.Width) * memoryImage.Size.Height);
+			int dspHeight = (int)(((double)dspWidth / e.Graphics.VisibleClipBounds.Width) * memoryImage.Size.Height);
 			e.Graphics.DrawImage(memoryImage, left, head, dspWidth, dspHeight);
 			fontBig.Dispose();
 			fontdate.Dispose();
@@ -1436,7 +1436,7 @@ namespace DS10
 
 			// FormPrint draws memoryImage, so the capture must exist before Print and is disposed
 			// only after Print returns.
-			memoryImage = (Bitmap)this.CaptureControl(this);
+			memoryImage = this.CaptureControl(this);
 
 			//プリンターを開く
 			PrintDocument doc = new PrintDocument();
@@ -1467,7 +1467,7 @@ namespace DS10
 			}
 
 			// プロットデータの画像を取得取得
-			memoryImage = (Bitmap)this.CaptureControl(this);
+			memoryImage = this.CaptureControl(this);
 
 			//プリンターを開く
 			PrintDocument doc = new PrintDocument();
