@@ -159,11 +159,9 @@ namespace DS10
                 return false;
             }
 
-            string[] strValue = new string[DS10.AnalyzeDataItem.LIST_ITEM_NO];
-            // Split returns a new array, so the length depends on the line and not on
-            // LIST_ITEM_NO. A line with fewer fields is padded below with unset (null) items, since
-            // setItem indexes up to LIST_ITEM_NO-1.
-            strValue = strLine.Split(DS10Constants.DELIMITER);
+            // The length depends on the line and not on LIST_ITEM_NO. A line with fewer fields is
+            // padded below with unset (null) items, since setItem indexes up to LIST_ITEM_NO-1.
+            string[] strValue = strLine.Split(DS10Constants.DELIMITER);
 
             //浸積時間の小数点を補正
             if (2 < strValue.Length)
@@ -401,13 +399,11 @@ namespace DS10
         {
             // Zone numbers start at 1 and the oven table index starts at 0, so zone 1 writes index
             // 0.
-            int zoneNum_sub_1 = zoneNum - 1;
-            mAnalyzeFileIO.setTempToOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
+            mAnalyzeFileIO.setTempToOvenSetTbl_WhereIndex(zoneNum - 1, data);
         }
         public void SetLength(int zoneNum, string data)
         {
-            int zoneNum_sub_1 = zoneNum - 1;
-            mAnalyzeFileIO.setLengthToOvenSetTbl_WhereIndex(zoneNum_sub_1, data);
+            mAnalyzeFileIO.setLengthToOvenSetTbl_WhereIndex(zoneNum - 1, data);
         }
         public int GetFullLength(int PreheatNum)
         {

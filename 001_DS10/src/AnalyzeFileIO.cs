@@ -621,8 +621,7 @@ namespace DS10
         {
             // Gives Documents\ixmetor\DS-10S\<dbFolder>\ with a trailing backslash, so file names
             // are appended directly.
-            string folderName = GetAppPath() + "\\" + dbFolder + "\\";
-            return folderName;
+            return GetAppPath() + "\\" + dbFolder + "\\";
         }
 
         private string GetAppPath()

@@ -93,12 +93,8 @@ namespace DS10
         /// <returns></returns>
         private int CommandA()
         {
-            DateTime NowFormat;
-            NowFormat = System.DateTime.Now;
-            String NowDataFormat;
-
             // "HHmm" always gives four digits, so for 09:05 the sent frame is ":A-09-05\r\n".
-            NowDataFormat = NowFormat.ToString("HHmm");
+            String NowDataFormat = System.DateTime.Now.ToString("HHmm");
 
             char[] buff = { ':', 'A', '-', '0', '0', '-', '0', '0', '\r', '\n' };
             buff[3] = NowDataFormat[0];
@@ -312,9 +308,7 @@ namespace DS10
 
             mPort.Close();
 
-            DateTime rcvDate;
-            rcvDate = System.DateTime.Now;
-            strDate = rcvDate.ToString();
+            strDate = System.DateTime.Now.ToString();
             DS10Constants.GetAnalyzeDataItem().SetDate(strDate);
 
             return;
@@ -466,9 +460,7 @@ namespace DS10
             mPort.Close();
             mPort = null;
 
-            DateTime rcvDate;
-            rcvDate = System.DateTime.Now;
-            strDate = rcvDate.ToString();
+            strDate = System.DateTime.Now.ToString();
             DS10Constants.GetAnalyzeDataItem().SetDate(strDate);
 
             // Without the end marker (a stop or a failed read) nothing was received.
@@ -782,9 +774,7 @@ namespace DS10
             DS10Constants.SetRcvDataSize((iRcvBufOffs / 8));            
             mPort.Close();
 
-            DateTime rcvDate;
-            rcvDate = System.DateTime.Now;
-            strDate = rcvDate.ToString();
+            strDate = System.DateTime.Now.ToString();
             DS10Constants.GetAnalyzeDataItem().SetDate(strDate);
             
             return true;
@@ -1111,9 +1101,7 @@ namespace DS10
             mPort.Close();
             mPort = null;
 
-            DateTime rcvDate;
-            rcvDate = System.DateTime.Now;
-            strDate = rcvDate.ToString();
+            strDate = System.DateTime.Now.ToString();
             DS10Constants.GetAnalyzeDataItem().SetDate(strDate);
 
             return true;

@@ -88,8 +88,7 @@ namespace DS10
 		{
 			// First stage of the pot, e.g. pot 2 reads item 10. Returns 0 when that item is not
 			// stored.
-			int index = 0;
-			index = pot_no_index * 5;
+			int index = pot_no_index * 5;
 
 			if( index >= mArrayList.Count )
 			{
@@ -107,8 +106,7 @@ namespace DS10
 		{
 			// Last (fifth) stage of the pot, e.g. pot 2 reads item 14. Returns 0 when that item is
 			// not stored.
-			int index = 0;
-			index = pot_no_index * 5 + 4;
+			int index = pot_no_index * 5 + 4;
 
 			if( index >= mArrayList.Count )
 			{

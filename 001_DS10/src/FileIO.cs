@@ -139,8 +139,7 @@ namespace DS10
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                UInt16[,] buff = null;
-                buff = DS10Constants.GetRcvBuff_PF();
+                UInt16[,] buff = DS10Constants.GetRcvBuff_PF();
 
                 char[] delim = new char[] { DS10Constants.DELIMITER };
 
@@ -459,8 +458,7 @@ namespace DS10
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                UInt16[,] buff = null;
-                buff = DS10Constants.GetRcvBuff_PF_Dual();
+                UInt16[,] buff = DS10Constants.GetRcvBuff_PF_Dual();
 
                 char[] delim = new char[] { DS10Constants.DELIMITER };
 

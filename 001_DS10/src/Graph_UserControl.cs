@@ -89,14 +89,12 @@ namespace DS10
         private void DispMousePos(Object sender, MouseEventArgs e)
         {
             Point mPos = e.Location;
-            HitTestResult res;
 
 
             // The hit test is limited to the plotting area, so the readout and crosshair update
             // only while the pointer is inside it; outside, mPoint keeps its last position.
-            foreach (HitTestResult myres in Prof.HitTest(mPos.X, mPos.Y, false, (new ChartElementType[1] { ChartElementType.PlottingArea })))
+            foreach (HitTestResult res in Prof.HitTest(mPos.X, mPos.Y, false, (new ChartElementType[1] { ChartElementType.PlottingArea })))
             {
-                res = myres;
                 if ((res.ChartElementType == ChartElementType.PlottingArea))
                 {
                     double xval = res.ChartArea.AxisX.PixelPositionToValue(mPos.X);
@@ -119,12 +117,10 @@ namespace DS10
         private void MoveMouseLine(Object sender, MouseEventArgs e)
         {
             Point mPos = e.Location;
-            HitTestResult res;
 
 
-            foreach (HitTestResult myres in Prof.HitTest(mPos.X, mPos.Y, false, (new ChartElementType[1] { ChartElementType.PlottingArea })))
+            foreach (HitTestResult res in Prof.HitTest(mPos.X, mPos.Y, false, (new ChartElementType[1] { ChartElementType.PlottingArea })))
             {
-                res = myres;
                 if ((res.ChartElementType == ChartElementType.PlottingArea))
                 {
                 }
@@ -613,8 +609,7 @@ namespace DS10
                 var p = System.Windows.Forms.Cursor.Position;
                
                 System.Drawing.Point point = this.Prof.PointToClient(p);
-                System.Drawing.Point p2 = new System.Drawing.Point(point.X, point.Y);
-                contextMenuStrip1.Show(this.Prof, p2);
+                contextMenuStrip1.Show(this.Prof, point);
 
                 if (null != mSubItem1)
                 {

@@ -1405,9 +1405,7 @@ namespace DS10
 			buff[6] = (string.Format("{0:f1}", num6 * 0.1));
 
 			AnalyzeDataItem rowitem = DS10Constants.GetAnalyzeDataItem();
-			int index = 0;
-
-			rowitem.setItem(index, buff);
+			rowitem.setItem(0, buff);
 			return true;
 		}
 

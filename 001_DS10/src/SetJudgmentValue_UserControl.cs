@@ -225,9 +225,7 @@ namespace DS10
 				LIST_WIDTH[3],
 				System.Windows.Forms.HorizontalAlignment.Center);
 
-			Font font2;
-			font2 = new Font(DS10Constants.GetFontName(),10,FontStyle.Regular);
-			listView1.Font = font2;
+			listView1.Font = new Font(DS10Constants.GetFontName(),10,FontStyle.Regular);
 
 			if (DS10Constants.IS_WIN7_BIG_SCREEN)
 			{

@@ -184,9 +184,8 @@ namespace DS10
         {
             int ctrl_height = this.Height / 2;
             int ctrl_width = ((MainForm)this.Parent).ClientSize.Width - mCtrl.Width;
-            int ctrl_pos_height = ctrl_height;
             int nGraphWidthPos = ((MainForm)this.Parent).GetTabCtrlWidth();
-            int nGraphHeightPos = ctrl_pos_height;
+            int nGraphHeightPos = ctrl_height;
             mCtrl6.SetBounds(nGraphWidthPos, nGraphHeightPos, ctrl_width, ctrl_height);
             mCtrl6.BorderStyle = BorderStyle.None;
             mCtrl6.Visible = false;
@@ -202,9 +201,8 @@ namespace DS10
         {
             int ctrl_height = this.Height/2;
             int ctrl_width = ((MainForm)this.Parent).ClientSize.Width - mCtrl.Width;
-            int ctrl_pos_height = ctrl_height;
             int nGraphWidthPos = ((MainForm)this.Parent).GetTabCtrlWidth();
-            int nGraphHeightPos = ctrl_pos_height;
+            int nGraphHeightPos = ctrl_height;
             mCtrl6.SetBounds(nGraphWidthPos, nGraphHeightPos, ctrl_width, ctrl_height);
             mCtrl6.BorderStyle = BorderStyle.Fixed3D;
             
