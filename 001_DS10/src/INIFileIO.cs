@@ -122,7 +122,7 @@ namespace DS10
             INIFile wIniFile = new INIFile(this.getINIFileName());
             // An existing file whose DATA_FOLDER key is empty is treated as absent, and its other
             // values are overwritten with defaults.
-            string wstr = wIniFile[INIFileSettings.INI_STR[0, 0], INIFileSettings.INI_STR[0, 1]];                 //指定したファイル[セクション[ｷｰ]]を読み込んで値を代入
+            string wstr = wIniFile[INIFileSettings.INI_STR[INIFileSettings.INI_FILE_DATA_FOLDER, 0], INIFileSettings.INI_STR[INIFileSettings.INI_FILE_DATA_FOLDER, 1]];                 //指定したファイル[セクション[ｷｰ]]を読み込んで値を代入
             if (wstr == String.Empty)
             {//INIファイルがない時
 
@@ -215,14 +215,14 @@ namespace DS10
         {
             // Culture names are compared exactly, and any culture not matched stays 0 (English).
             string Lang = System.Globalization.CultureInfo.CurrentCulture.Name;
-            int nLang = 0;   //英文
+            int nLang = DS10Constants.OS_LANG_US;   //英文
             if (Lang =="ja-JP")
             {
-               nLang = 1;   //和文
+               nLang = DS10Constants.OS_LANG_JP;   //和文
             }
             else if (Lang == "zh-CN")
             {
-                nLang = 2;  //中文
+                nLang = DS10Constants.OS_LANG_CH;  //中文
             }
 
             this.WriteINIFileINT(INIFileSettings.INI_DISPLAY_LANGUAGE, nLang);

@@ -230,17 +230,17 @@ namespace DS10
 			DS10Constants.GetAnalyzeDataItem().Read();
 
 			// add 2009/03/03 COM port 修正 >>
-			if (mIniFile.ReadINIFileINT(11) == 0)
+			if (mIniFile.ReadINIFileINT(INIFileSettings.INI_COMM_MANUAL) == 0)
 			{
-				// INI key 11 is 0 for automatic port detection and nonzero for manual. ExitApp
-				// writes it back with the same meaning.
+				// The COMM MANUAL key is 0 for automatic port detection and nonzero for manual.
+				// ExitApp writes it back with the same meaning.
 				DS10Constants.CommPortManualIs(false);	// COM port 自動検出 : 暫定2009/01/27
 			} else
 			{
 				DS10Constants.CommPortManualIs(true);	// COM port 手動検出 : 暫定2009/01/27
 			}
-			// Key 12 holds the port number, and "COM" is prefixed to form the port name.
-			int comNum = mIniFile.ReadINIFileINT(12);
+			// The COMM PORT key holds the port number, and "COM" is prefixed to form the port name.
+			int comNum = mIniFile.ReadINIFileINT(INIFileSettings.INI_COMM_PORT);
 			DS10Constants.SetCommNum(comNum);
 			DS10Constants.PORT_NAME = "COM" + comNum;
 			// add 2009/03/03 COM port 修正 <<
@@ -251,56 +251,56 @@ namespace DS10
 
 			DS10Constants.GetAnalyzeDataItem().Write();
 
-			// These keys must match what SetMainUnitIniData and MakeUserCtrl read at start-up. Key
-			// 13 is always written as 1.
-			mIniFile.WriteINIFileINT(2, DS10Constants.OS_LANG);
-			mIniFile.WriteINIFileINT(3, DS10Constants.GetNGDisplay());
-			mIniFile.WriteINIFileINT(4, DS10Constants.GetGraphAuto());
-			mIniFile.WriteINIFileINT(5, DS10Constants.GetGraphMaxX());
-			mIniFile.WriteINIFileINT(6, DS10Constants.GetGraphMinX());
-			mIniFile.WriteINIFileINT(7, DS10Constants.GetGraphNumX());
-			mIniFile.WriteINIFileINT(8, DS10Constants.GetGraphMaxY());
-			mIniFile.WriteINIFileINT(9, DS10Constants.GetGraphMinY());
-			mIniFile.WriteINIFileINT(10, DS10Constants.GetGraphNumY());
+			// These keys must match what SetMainUnitIniData and MakeUserCtrl read at start-up. The
+			// MODEL TYPE key is always written as 1.
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_DISPLAY_LANGUAGE, DS10Constants.OS_LANG);
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_JUDGE_NG_DISPLAY, DS10Constants.GetNGDisplay());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_AUTO_SCALE, DS10Constants.GetGraphAuto());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_X_MAX, DS10Constants.GetGraphMaxX());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_X_MIN, DS10Constants.GetGraphMinX());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_X_INT, DS10Constants.GetGraphNumX());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_Y_MAX, DS10Constants.GetGraphMaxY());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_Y_MIN, DS10Constants.GetGraphMinY());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_Y_INT, DS10Constants.GetGraphNumY());
 			// add 2009/03/03 COM port 修正 >>
 			if (DS10Constants.IsCommPortManual())
 			{
-				mIniFile.WriteINIFileINT(11, 1);	// COM port 自動検出 : (手動)暫定2009/01/27
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_COMM_MANUAL, 1);	// COM port 自動検出 : (手動)暫定2009/01/27
 			} else
 			{
-				mIniFile.WriteINIFileINT(11, 0);	// COM port 自動検出 : (自動)暫定2009/01/27
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_COMM_MANUAL, 0);	// COM port 自動検出 : (自動)暫定2009/01/27
 			}
-			mIniFile.WriteINIFileINT(12, DS10Constants.GetCommNum());
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_COMM_PORT, DS10Constants.GetCommNum());
 			// add 2009/03/03 COM port 修正 >>
-			mIniFile.WriteINIFileINT(13, 1);	// sampling time(暫定2009/04/09)
+			mIniFile.WriteINIFileINT(INIFileSettings.INI_MODEL_TYPE, 1);	// sampling time(暫定2009/04/09)
 			if (DS10Constants.IsDecimalPoint())
 			{
-				mIniFile.WriteINIFileINT(14, 1);	// 測定有効小数点：なしあり：暫定2009/05/12
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_DISPLAY_DECIMAL_POINT, 1);	// 測定有効小数点：なしあり：暫定2009/05/12
 			} else
 			{
-				mIniFile.WriteINIFileINT(14, 0);	// 測定有効小数点：なし：暫定2009/05/12
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_DISPLAY_DECIMAL_POINT, 0);	// 測定有効小数点：なし：暫定2009/05/12
 			}
 			if (DS10Constants.IsPrintPreview())
 			{
-				mIniFile.WriteINIFileINT(15, 1);	// add 2009/11/05 印刷のプレビュー暫定
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_PRINT_PREVIEW, 1);	// add 2009/11/05 印刷のプレビュー暫定
 			} else
 			{
-				mIniFile.WriteINIFileINT(15, 0);	// add 2009/11/05 印刷のプレビュー暫定
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_PRINT_PREVIEW, 0);	// add 2009/11/05 印刷のプレビュー暫定
 			}
 			if (DS10Constants.IS_DUAL_GRAPH_USE)
 			{
-				mIniFile.WriteINIFileINT(16, 1);	// add 2010/05/06 二連独立判定（暫定）
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_DUAL_GRAPH_USE, 1);	// add 2010/05/06 二連独立判定（暫定）
 			} else
 			{
-				mIniFile.WriteINIFileINT(16, 0);	// add 2010/05/06 二連独立判定（暫定）
+				mIniFile.WriteINIFileINT(INIFileSettings.INI_GRAPH_DUAL_GRAPH_USE, 0);	// add 2010/05/06 二連独立判定（暫定）
 			}
 				if (DS10Constants.IS_WIN7_BIG_SCREEN)
 				{
-					mIniFile.WriteINIFileINT(17, 1);
+					mIniFile.WriteINIFileINT(INIFileSettings.INI_DISPLAY_WIN7_MAG, 1);
 				}
 				else
 				{
-					mIniFile.WriteINIFileINT(17, 0);
+					mIniFile.WriteINIFileINT(INIFileSettings.INI_DISPLAY_WIN7_MAG, 0);
 				}
 
 			// Nothing reaches the file until this Write call.
@@ -352,8 +352,8 @@ namespace DS10
 		private void InitView()
 		{
 			// 初期サイズ設定・画面上端の左右中央に配置
-			this.Width = 1000;
-			this.Height = 600;
+			this.Width = DS10Constants.VIEW_SIZE_X;
+			this.Height = DS10Constants.VIEW_SIZE_Y;
 
 			int screenWidth = Screen.PrimaryScreen.Bounds.Width;
 			int height = this.Height;
@@ -470,7 +470,7 @@ namespace DS10
 			}
 	
 			// add 2004/09/16 >>
-			if (line.Length != 36) 
+			if (line.Length != DS10Constants.COMM_ONE_LINE_SIZE) 
 			{
                 // A reply that is not exactly 36 chars, including the "0" placed there after an
                 // IOException or a time-out, closes the port and stops the transfer.
@@ -1030,11 +1030,11 @@ namespace DS10
 		private void MainForm_Resize(object sender, System.EventArgs e)
 		{
 			// 最小サイズ制限
-			if(this.Width < 1000)
+			if(this.Width < DS10Constants.VIEW_SIZE_X)
 				return;
 			// Below the 1000 x 600 size set by InitView, the chart and tab control keep their last
 			// layout.
-			if(this.Height < 600)
+			if(this.Height < DS10Constants.VIEW_SIZE_Y)
 				return;
 
 			// The chart fills the window up to the MarginRB gap on the right and bottom.
@@ -1331,11 +1331,11 @@ namespace DS10
 		{
 			// 1 selects ja-JP, 2 selects zh-CN, and any other value selects en-US. Culture and UI
 			// culture are set together.
-			if(nLang==1)
+			if(nLang==DS10Constants.OS_LANG_JP)
 			{
 				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ja-JP" );
 				System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ja-JP" );
-			}else if(nLang==2)
+			}else if(nLang==DS10Constants.OS_LANG_CH)
 			{
 				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("zh-CN" );
 				System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("zh-CN" );
@@ -1362,26 +1362,26 @@ namespace DS10
 			{
 				if("ja-JP" == System.Globalization.CultureInfo.CurrentCulture.Name)
 				{
-					DS10Constants.OS_LANG = 1;
+					DS10Constants.OS_LANG = DS10Constants.OS_LANG_JP;
 				}else
 					if("zh-CN" == System.Globalization.CultureInfo.CurrentCulture.Name)
 				{
-					DS10Constants.OS_LANG = 2;
+					DS10Constants.OS_LANG = DS10Constants.OS_LANG_CH;
 				}else
 				{
-					DS10Constants.OS_LANG = 0;
+					DS10Constants.OS_LANG = DS10Constants.OS_LANG_US;
 				}
 			}
 		}
 
 		private bool ReceiveCommData(string line)
 		{
-			if (line.Length != 36)
+			if (line.Length != DS10Constants.COMM_ONE_LINE_SIZE)
 			{
 				return false;
 			}
 
-			string[] buff = new string[7];
+			string[] buff = new string[AnalyzeDataItem.LIST_ITEM_NO];
 
 			buff[0] = ("0");
 
