@@ -48,7 +48,7 @@ namespace DS10
             // saved text.
             sb.AppendLine("[FileIO Version]");
             //0810SQL_SAVE_FIX　ファイル入出力バージョンを更新
-            sb.AppendLine(110.ToString());
+            sb.AppendLine(DS10Constants.FILE_VER_NEW2.ToString());
             return true;
         }
         //void Constructor
@@ -227,7 +227,7 @@ namespace DS10
             // The FILE_VER value decides the path: files below 100 take the DS10M analyze table,
             // and files at 100 or above take the DS10S measurement data. Oven and reflow tables
             // are read either way.
-            if (DS10Constants.FILE_VER < 100)
+            if (DS10Constants.FILE_VER < DS10Constants.FILE_VER_NEW)
             {
                 //DS10Mのデータを読込
                 ret = mAnalyzeFileIO.readAnalyzeTblFromFile_DS10M(fileName);
@@ -238,7 +238,7 @@ namespace DS10
             ret = mAnalyzeFileIO.readReflowTblFromFile(fileName);       //ReflowTbl  読込
 
             
-            if (DS10Constants.FILE_VER >= 100)
+            if (DS10Constants.FILE_VER >= DS10Constants.FILE_VER_NEW)
             {
                 //DS10Sのデータを読込
                 ret = mAnalyzeFileIO.ReadMeasureAnalyzeData(fileName);

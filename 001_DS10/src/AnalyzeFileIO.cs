@@ -368,22 +368,22 @@ namespace DS10
 
                 // Example: 160 with range 5 and type 0 gives "155 - 165". Types outside 0..3 add
                 // nothing, so the list can be shorter than the table.
-                if (iRangeType == 0)
+                if (iRangeType == DS10Constants.RENGE_TYPE_PM)
                 {
                     strRange = String.Format("{0} - {1}", dValue - dRange, dValue + dRange);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 1)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_MAX)
                 {
                     strRange = Properties.Resources.RENGE_TYPE_MAX_STR + String.Format("{0}", dValue);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 2)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_MIN)
                 {
                     strRange = Properties.Resources.RENGE_TYPE_MIN_STR + String.Format("{0}", dValue);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 3)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_UNUSE)
                 {
                     strRange = "---";
                     arrayList.Add(strRange);
@@ -609,12 +609,12 @@ namespace DS10
 
             DataRow dr = mAnalyzeTbl.Rows[index];
 
-            dr[(int)ANALYZE_SET_TBL_POS.ID] = parameters[0];
-            dr[(int)ANALYZE_SET_TBL_POS.Title] = parameters[1];
-            dr[(int)ANALYZE_SET_TBL_POS.Value] = parameters[2];
-            dr[(int)ANALYZE_SET_TBL_POS.Range] = parameters[3];
-            dr[(int)ANALYZE_SET_TBL_POS.RangeType] = parameters[4];
-            dr[(int)ANALYZE_SET_TBL_POS.Unit] = parameters[5];
+            dr[(int)ANALYZE_SET_TBL_POS.ID] = parameters[(int)ANALYZE_SET_TBL_POS.ID];
+            dr[(int)ANALYZE_SET_TBL_POS.Title] = parameters[(int)ANALYZE_SET_TBL_POS.Title];
+            dr[(int)ANALYZE_SET_TBL_POS.Value] = parameters[(int)ANALYZE_SET_TBL_POS.Value];
+            dr[(int)ANALYZE_SET_TBL_POS.Range] = parameters[(int)ANALYZE_SET_TBL_POS.Range];
+            dr[(int)ANALYZE_SET_TBL_POS.RangeType] = parameters[(int)ANALYZE_SET_TBL_POS.RangeType];
+            dr[(int)ANALYZE_SET_TBL_POS.Unit] = parameters[(int)ANALYZE_SET_TBL_POS.Unit];
         }
 
         private string getDataFolderName(string dbFolder)
@@ -1397,13 +1397,13 @@ namespace DS10
 
             DataRow dr = mReflowTbl.Rows[index];
 
-            dr[(int)REFLOW_SET_TBL_POS.Date] = parameters[0];
-            dr[(int)REFLOW_SET_TBL_POS.Name] = parameters[1];
-            dr[(int)REFLOW_SET_TBL_POS.MachineName] = parameters[2];
-            dr[(int)REFLOW_SET_TBL_POS.ConveyorSpeed] = parameters[3];
-            dr[(int)REFLOW_SET_TBL_POS.O2_Conc] = parameters[4];
-            dr[(int)REFLOW_SET_TBL_POS.FullLength] = parameters[5];
-            dr[(int)REFLOW_SET_TBL_POS.PreheatNumber] = parameters[6];
+            dr[(int)REFLOW_SET_TBL_POS.Date] = parameters[(int)REFLOW_SET_TBL_POS.Date];
+            dr[(int)REFLOW_SET_TBL_POS.Name] = parameters[(int)REFLOW_SET_TBL_POS.Name];
+            dr[(int)REFLOW_SET_TBL_POS.MachineName] = parameters[(int)REFLOW_SET_TBL_POS.MachineName];
+            dr[(int)REFLOW_SET_TBL_POS.ConveyorSpeed] = parameters[(int)REFLOW_SET_TBL_POS.ConveyorSpeed];
+            dr[(int)REFLOW_SET_TBL_POS.O2_Conc] = parameters[(int)REFLOW_SET_TBL_POS.O2_Conc];
+            dr[(int)REFLOW_SET_TBL_POS.FullLength] = parameters[(int)REFLOW_SET_TBL_POS.FullLength];
+            dr[(int)REFLOW_SET_TBL_POS.PreheatNumber] = parameters[(int)REFLOW_SET_TBL_POS.PreheatNumber];
         }
 
         /// <summary>
@@ -1481,7 +1481,7 @@ namespace DS10
             string podNoStr = string.Empty;
 
             // Default file: 5 pods with the same 7 items, 35 rows, all range type 0.
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; ++i)
             {
                 podNoStr = String.Format("{0},", i + 1);
 
@@ -1522,7 +1522,7 @@ namespace DS10
 
             // The [DS10M_ANALYZE_SET] section is read only for file version 100 and above. Older
             // files go straight to the measured data.
-            if (DS10Constants.FILE_VER >= 100)
+            if (DS10Constants.FILE_VER >= DS10Constants.FILE_VER_NEW)
             {
                 if (!readAnalyzeSet(lines))
                 {
@@ -1567,7 +1567,7 @@ namespace DS10
             // Reads 5 pods * 7 items = 35 consecutive lines after the section title, filling table
             // rows 0..34 in file order. A missing or empty line returns false. Rows already
             // updated stay changed.
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; ++i)
             {
                 for (int j = 0; j < (int)ANALYZE_SET_TBL_POS_DS10M.Size; ++j)
                 {
@@ -1615,7 +1615,7 @@ namespace DS10
             string lineWord = String.Empty;
             // Exactly five consecutive lines are expected, one per pod, starting right after the
             // title. A file that ends before them returns false.
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; ++i)
             {
                 if (index >= lim) return false;
                 lineWord = lines[index];
@@ -1829,7 +1829,7 @@ namespace DS10
             string saveStr = string.Empty;
             int iSavedPodNo_Idx = 0;
 
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; ++i)
             {
                 // SetPodNo_Index selects which pod getItem reads from, so it must be set before
                 // building each line.
@@ -1861,7 +1861,7 @@ namespace DS10
             string saveStr = string.Empty;
             int iSavedPodNo_Idx = 0;
 
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; ++i)
             {
                 DS10Constants.SetPodNo_Index(i);
 
@@ -1929,19 +1929,19 @@ namespace DS10
 
             //判定
             bool bRet = true;
-            if (iRangeType == 0)
+            if (iRangeType == DS10Constants.RENGE_TYPE_PM)
             {
                 bRet = IsPlusMinusJudgement(dValue, dValueForJudgement, dRange);
             }
-            else if (1 == iRangeType)
+            else if (DS10Constants.RENGE_TYPE_MAX == iRangeType)
             {
                 bRet = IsMaxJudgement(dValue, dValueForJudgement);
             }
-            else if (2 == iRangeType)
+            else if (DS10Constants.RENGE_TYPE_MIN == iRangeType)
             {
                 bRet = IsMinJudgement(dValue, dValueForJudgement);
             }
-            else if (3 == iRangeType)
+            else if (DS10Constants.RENGE_TYPE_UNUSE == iRangeType)
             {
                 bRet = true;
             }
@@ -2007,7 +2007,7 @@ namespace DS10
 
             int iRangeType = DS10Constants.getStringToInt(arrayList_rangeType[index].ToString());
 
-            if (3 == iRangeType)
+            if (DS10Constants.RENGE_TYPE_UNUSE == iRangeType)
             {
                 return false;
             }
@@ -2019,8 +2019,8 @@ namespace DS10
         {
             // A pod_no outside 1..5 returns before Clear. In that case the caller's list keeps its
             // previous contents.
-            if (pod_no < 1) return;
-            if (pod_no > 5) return;
+            if (pod_no < DS10Constants.MIN_POD_NO) return;
+            if (pod_no > DS10Constants.MAX_POD_NO) return;
 
             arrayList.Clear();
             string strPodNo = pod_no.ToString();
@@ -2125,22 +2125,22 @@ namespace DS10
                 dRange = DS10Constants.getStringToDouble(arraylist_range[i].ToString());
                 iRangeType = DS10Constants.getStringToInt(arraylist_rangetype[i].ToString());
 
-                if (iRangeType == 0)
+                if (iRangeType == DS10Constants.RENGE_TYPE_PM)
                 {
                     strRange = String.Format("{0} - {1}", dValue - dRange, dValue + dRange);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 1)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_MAX)
                 {
                     strRange = Properties.Resources.RENGE_TYPE_MAX_STR + String.Format("{0}", dValue);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 2)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_MIN)
                 {
                     strRange = Properties.Resources.RENGE_TYPE_MIN_STR + String.Format("{0}", dValue);
                     arrayList.Add(strRange);
                 }
-                else if (iRangeType == 3)
+                else if (iRangeType == DS10Constants.RENGE_TYPE_UNUSE)
                 {
                     strRange = "---";
                     arrayList.Add(strRange);
@@ -2276,7 +2276,7 @@ namespace DS10
 
             // One line from a single-pod analyze section is copied into the same item of all five
             // pods. PodNo is rewritten as 1..5 whatever the row held before.
-            for (int podNo_Idx = 0; podNo_Idx < 5; ++podNo_Idx)
+            for (int podNo_Idx = 0; podNo_Idx < DS10Constants.MAX_POD_NO; ++podNo_Idx)
             {
                 // Rows for each pod form a block of 7 (the DS10M Size), in pod order. Example:
                 // index 2 for pod 3 (podNo_Idx 2) gives row 2 + 2*7 = 16. The table must already

@@ -143,7 +143,7 @@ namespace DS10
         {
             // A status line must be exactly 36 characters. Fields are 3 characters at offsets 12,
             // 16, 20, 24, 28 and 32, each separated by one character.
-            if (line.Length != 36) return (false);
+            if (line.Length != DS10Constants.COMM_ONE_LINE_SIZE) return (false);
 
             string[] item = { "0", null, null, null, null, null, null };
 
@@ -249,7 +249,7 @@ namespace DS10
                 line = "0";
                 MessageBox.Show(e.Message);
             }
-            if (line.Length != 36)
+            if (line.Length != DS10Constants.COMM_ONE_LINE_SIZE)
             {
                 MessageBox.Show(DS10.Properties.Resources.ErrorMessage2, 
                     DS10.Properties.Resources.ErrorMessage1, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -542,7 +542,7 @@ namespace DS10
             item[0] = line.Substring(n, len);
             n = 7;
             int i=0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < AnalyzeDataItem.POD_NO; i++)
             {
                 len = 1;
                 line.Substring(n, len);
@@ -610,7 +610,7 @@ namespace DS10
             n = 9;
 
             int i = 0;
-            for (i = 0; i < 5; i++)
+            for (i = 0; i < AnalyzeDataItem.POD_NO; i++)
             {            
                 len = 1;                line.Substring(n, len);
                 n += len + 1;
@@ -642,7 +642,7 @@ namespace DS10
             
             // Any of the five slots that were not parsed are filled with zeros so the table always
             // holds five rows.
-            while (i < 5)
+            while (i < AnalyzeDataItem.POD_NO)
             {
                 SetDummyData(analyzeDataItem, i);
                 i++;
@@ -664,12 +664,12 @@ namespace DS10
             {
                 return;
             }
-            string[] tmp = new String[7];
-            for (int i = 0; i < 7; i++)
+            string[] tmp = new String[AnalyzeDataItem.LIST_ITEM_NO];
+            for (int i = 0; i < AnalyzeDataItem.LIST_ITEM_NO; i++)
             {
                 tmp[i] = "0";
             }
-            for (int i = index; i < 5; i++)
+            for (int i = index; i < AnalyzeDataItem.POD_NO; i++)
             {
                 item.setItem(i, tmp);
             }
@@ -836,7 +836,7 @@ namespace DS10
             AnalyzeDataItem analyzeDataItem = DS10Constants.GetAnalyzeDataItem();
             string[] item = { "0", null, null, null, null, null, null };
             
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < AnalyzeDataItem.LIST_ITEM_NO; j++)
             {
                 item[j] = "0";
             }
@@ -844,7 +844,7 @@ namespace DS10
             if (line.Length < 25)
             {
                 dataIndex = 0;
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < AnalyzeDataItem.POD_NO; i++)
                 {
                     analyzeDataItem.setItem(i, item);
                 }
@@ -883,13 +883,13 @@ namespace DS10
 
             analyzeDataItem.setItem(dataIndex, item);
 
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < AnalyzeDataItem.LIST_ITEM_NO; j++)
             {
                 item[j] = "0";
             }
 
             // ダミーのデータをテーブルに登録する
-            for (dataIndex = 1; dataIndex < 5; dataIndex++)
+            for (dataIndex = 1; dataIndex < AnalyzeDataItem.POD_NO; dataIndex++)
             {
                 analyzeDataItem.setItem(dataIndex, item);
             }
@@ -946,13 +946,13 @@ namespace DS10
             int i = 0;
             analyzeDataItem.setItem(i, item);
 
-            for (int j = 0; j < 7; j++)
+            for (int j = 0; j < AnalyzeDataItem.LIST_ITEM_NO; j++)
             {
                 item[j] = "0";
             }
 
             // ダミーのデータをテーブルに登録する
-            for (i = 1; i < 5; i++)
+            for (i = 1; i < AnalyzeDataItem.POD_NO; i++)
             {
                 analyzeDataItem.setItem(i, item);
             }

@@ -171,7 +171,7 @@ namespace DS10
 		/// <summary>
 		/// This field is mutable and starts at the FILE_VER_OLD value.
 		/// </summary>
-		public static int FILE_VER = 10;
+		public static int FILE_VER = FILE_VER_OLD;
 		public const int FILE_VER_OLD = 10;		// 3.00 한 그래프
         public const int FILE_VER_NEW = 100;		// 4.00 0.1초단위 값 적용 수파일 형식
         public const string FILE_VER_TITLE = "[FileIO Version]";

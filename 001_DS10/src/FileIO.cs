@@ -84,7 +84,7 @@ namespace DS10
                 // getFileVer gives 0 for a first line that is not an integer, so such files end up in
                 // the ErrorMessage4 branch below.
                 int fileVer = getFileVer(line);
-                if (fileVer < 10)
+                if (fileVer < DS10Constants.FILE_VER_OLD)
                 {
                     // Version 2 gets its own message. Every other version below 10 shares
                     // ErrorMessage4.
@@ -101,7 +101,7 @@ namespace DS10
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                if (fileVer < 10)
+                if (fileVer < DS10Constants.FILE_VER_OLD)
                     return false;
 
                 // FILE_VER is set only after the version passes the check. int.Parse throws
@@ -131,7 +131,7 @@ namespace DS10
                 // Files saved by this class carry version 100, so this inline parse runs only for
                 // versions 10 to 99. For 100 and up the settings come from item.ReadFile after the
                 // rows.
-                if (DS10Constants.FILE_VER < 100)
+                if (DS10Constants.FILE_VER < DS10Constants.FILE_VER_NEW)
                     item.ReadAnalyzeData_DS10S(line);
 
                 /* センサ1, 2, 3, 4のデータを読む */
@@ -351,7 +351,7 @@ namespace DS10
         private void MakeFileHeader(StringBuilder sb, int SpTime, int pfdnum)
         {
             // Readers accept 10 and above. From 100 on they skip the inline settings parse.
-            sb.AppendLine(100.ToString());
+            sb.AppendLine(DS10Constants.FILE_VER_NEW.ToString());
             sb.AppendLine(SpTime.ToString());
             sb.AppendLine(pfdnum.ToString());
             // The reader consumes this blank line before the settings line.
@@ -408,7 +408,7 @@ namespace DS10
                     return false;
 
                 int fileVer = getFileVer(line);
-                if (fileVer < 10)
+                if (fileVer < DS10Constants.FILE_VER_OLD)
                 {
                     if (fileVer == 2)
                         MessageBox.Show(Properties.Resources.ErrorMessage7);
@@ -423,7 +423,7 @@ namespace DS10
                 if ((line = sr.ReadLine()) is null)
                     return false;
 
-                if (fileVer < 10)
+                if (fileVer < DS10Constants.FILE_VER_OLD)
                     return false;
 
                 DS10Constants.FILE_VER = fileVer;
@@ -450,7 +450,7 @@ namespace DS10
                 var item = DS10Constants.GetAnalyzeDataItem2();
                 // Called before the rows are read. The primary read has no such step.
                 DS10Constants.ClearRcvBuff_DualGraph();
-                if (DS10Constants.FILE_VER < 100)
+                if (DS10Constants.FILE_VER < DS10Constants.FILE_VER_NEW)
                     item.ReadAnalyzeData_DS10S(line);
 
                 /* センサ1, 2, 3, 4のデータを読む */
@@ -536,7 +536,7 @@ namespace DS10
 
             // 情報データ => PF_
             StreamWriter sw = new StreamWriter(dlg.FileName, false, System.Text.Encoding.GetEncoding("utf-8"));
-            sw.WriteLine(100.ToString());
+            sw.WriteLine(DS10Constants.FILE_VER_NEW.ToString());
             sw.WriteLine(SampTime.ToString());
             sw.WriteLine(pfdnum.ToString());
             sw.WriteLine("");

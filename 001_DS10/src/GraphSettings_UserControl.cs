@@ -30,7 +30,7 @@ namespace DS10
         private void InitCtrl()
         {
             // One font instance is shared by the title, both labels, both boxes and the check box.
-            Font FONT = new Font(DS10Constants.GetFontName(),(float)10.0, FontStyle.Bold);
+            Font FONT = new Font(DS10Constants.GetFontName(),DS10Constants.CTRL_FONT_SIZE, FontStyle.Bold);
             int x=0, y = 0, w = 200, h = 20;
 
             //タイトル1
@@ -51,11 +51,11 @@ namespace DS10
             x = 10;
             y = 40;
             // Japanese (1) and Chinese (2) use 100 px labels, and every other value uses 120 px.
-            if (1 == DS10Constants.GetLang())
+            if (DS10Constants.OS_LANG_JP == DS10Constants.GetLang())
             {//和文
                 w = 100;
             }
-            else if (2 == DS10Constants.GetLang())
+            else if (DS10Constants.OS_LANG_CH == DS10Constants.GetLang())
             {//中文
                 w = 100;
             }
@@ -89,11 +89,11 @@ namespace DS10
             //Y軸最大値　ラベル
             x = 10;
             y = 70;
-            if (1 == DS10Constants.GetLang())
+            if (DS10Constants.OS_LANG_JP == DS10Constants.GetLang())
             {//和文
                 w = 100;
             }
-            else if (2 == DS10Constants.GetLang())
+            else if (DS10Constants.OS_LANG_CH == DS10Constants.GetLang())
             {//中文
                 w = 100;
             }

@@ -205,7 +205,7 @@ namespace DS10
 
 
             Point point = new Point(X, Y);
-            Font font = new Font(DS10Constants.GetFontName(), 20);
+            Font font = new Font(DS10Constants.GetFontName(), DS10Constants.OK_NG_FONT_SIZE);
             string str = DS10.Properties.Resources.String_NG;
             AnalyzeDataItem analyzeItem = DS10Constants.GetAnalyzeDataItem();
             // The judgement group number is one-based, the pod index zero-based.

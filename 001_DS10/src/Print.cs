@@ -124,7 +124,7 @@ namespace DS10
             // DrawMeasurementValue_DS10P_AllJudge reads it. The saved value is put back after the
             // loop so the current selection outside printing is left unchanged.
             int SavePodNoIndex = DS10Constants.GetPodNo_Index();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DS10Constants.MAX_POD_NO; i++)
             {
                 DS10Constants.SetPodNo_Index(i);
                 podno = i + 1;
@@ -236,9 +236,9 @@ namespace DS10
             for (int j = 0; j < index.Length; j++)
             {
                 // ジャッジ関数にわたす値を修正(Ｙ軸対応)
-                if (0 <= index[j] && index[j] < 3)
+                if (0 <= index[j] && index[j] < AnalyzeDataItem.JUDGE_X_SPEED_INDEX)
                 {
-                    if (1 == index[j])
+                    if (AnalyzeDataItem.JUDGE_DIP_TIME_INDEX == index[j])
                     {
                         Flag = item.IsJudgement(podno, index[j], DS10Constants.ChangeJudgeValueXYAxis(item.getItem(j)));
                     }
@@ -247,7 +247,7 @@ namespace DS10
                         Flag = item.IsJudgement(podno, index[j], item.getItem(j));
                     }
                 }
-                else if (3 <= index[j])
+                else if (AnalyzeDataItem.JUDGE_X_SPEED_INDEX <= index[j])
                 {
                     Flag = item.IsJudgement(podno, index[j], DS10Constants.ChangeJudgeValueXYAxis(item.getItem(j)));
                 }
@@ -631,9 +631,9 @@ namespace DS10
                 yPos = 155 + RS * (j + yIndex);         // 表示のＹ位置
 
                 // ジャッジ関数にわたす値を修正(Ｙ軸対応)
-                if (0 <= index[j] && index[j] < 3)
+                if (0 <= index[j] && index[j] < AnalyzeDataItem.JUDGE_X_SPEED_INDEX)
                 {
-                    if (1 == index[j])
+                    if (AnalyzeDataItem.JUDGE_DIP_TIME_INDEX == index[j])
                     {
                         Flag = item.IsJudgement(podno, index[j], DS10Constants.ChangeJudgeValueXYAxis(item.getItem(j)));
                     }
@@ -642,7 +642,7 @@ namespace DS10
                         Flag = item.IsJudgement(podno, index[j], item.getItem(j));
                     }
                 }
-                else if (3 <= index[j])
+                else if (AnalyzeDataItem.JUDGE_X_SPEED_INDEX <= index[j])
                 {
                     Flag = item.IsJudgement(podno, index[j], DS10Constants.ChangeJudgeValueXYAxis(item.getItem(j)));
                 }

@@ -20,10 +20,10 @@ namespace DS10
         private void InitPodNo()
         {
             //inspectionNo
-            numericUpDown1.Maximum = 6;
+            numericUpDown1.Maximum = DS10Constants.MAX_POD_NO + 1;
             // The valid positions are 1 to 5. Allowing 0 and 6 lets one step past either end reach
             // ValueChanged, which wraps it to the other end: 5 up gives 1, and 1 down gives 5.
-            numericUpDown1.Minimum = 0;
+            numericUpDown1.Minimum = DS10Constants.MIN_POD_NO - 1;
             // This is set before the ValueChanged handler is attached, so the first assignment
             // neither wraps nor stores. A stored index outside -1 to 5 makes this assignment
             // throw.
@@ -89,17 +89,17 @@ namespace DS10
 
             index = (int) numericUpDown1.Value;
 
-            if (index < 1)
+            if (index < DS10Constants.MIN_POD_NO)
             {
                 // Assigning Value inside its own handler raises ValueChanged again with 5, so the
                 // nested call stores index 4 and redraws before this call does the same.
-                numericUpDown1.Value = 5;
-                index = 5;
+                numericUpDown1.Value = DS10Constants.MAX_POD_NO;
+                index = DS10Constants.MAX_POD_NO;
             }
-            else if (index > 5)
+            else if (index > DS10Constants.MAX_POD_NO)
             {
-                numericUpDown1.Value = 1;
-                index = 1;
+                numericUpDown1.Value = DS10Constants.MIN_POD_NO;
+                index = DS10Constants.MIN_POD_NO;
             }
 
             // Storage is zero-based, so spinner 3 is stored as index 2.
@@ -152,14 +152,14 @@ namespace DS10
             LIST_ITEM[5] = Properties.Resources.MeasureListView_UserControl_Item6_PF;
             LIST_ITEM[6] = Properties.Resources.MeasureListView_UserControl_Item7_PF;
 
-            if (DS10Constants.GetLang() == 1)
+            if (DS10Constants.GetLang() == DS10Constants.OS_LANG_JP)
 			{
 				LIST_WIDTH[0] = 200;
 				LIST_WIDTH[1] = 100;
 				LIST_WIDTH[2] = 100;
 				LIST_WIDTH[3] = 100;
             }
-            else if (DS10Constants.GetLang() == 2)
+            else if (DS10Constants.GetLang() == DS10Constants.OS_LANG_CH)
             {
                 LIST_WIDTH[0] = 200;
                 LIST_WIDTH[1] = 100;
@@ -187,7 +187,7 @@ namespace DS10
 			int height = 20;
             
 			Font font;
-			font = new Font(DS10Constants.GetFontName(),10,FontStyle.Bold);
+			font = new Font(DS10Constants.GetFontName(),DS10Constants.CTRL_FONT_SIZE,FontStyle.Bold);
 			label1.Font = font;
 			label1.ForeColor = Color.Black;
 			label1.BackColor = DS10Constants.TAB2_COLOR;
@@ -225,7 +225,7 @@ namespace DS10
 				LIST_WIDTH[3],
 				System.Windows.Forms.HorizontalAlignment.Center);
 
-			listView1.Font = new Font(DS10Constants.GetFontName(),10,FontStyle.Regular);
+			listView1.Font = new Font(DS10Constants.GetFontName(),DS10Constants.LIST_VIEW_FONT_SIZE,FontStyle.Regular);
 
 			if (DS10Constants.IS_WIN7_BIG_SCREEN)
 			{
@@ -238,11 +238,11 @@ namespace DS10
 			left = 0;
 			top  = 30;
 			height=6*20;
-			if (DS10Constants.GetLang() == 1)
+			if (DS10Constants.GetLang() == DS10Constants.OS_LANG_JP)
 			{
 				width = 540; //520 + 20;
 			}
-            else if (DS10Constants.GetLang() == 2)
+            else if (DS10Constants.GetLang() == DS10Constants.OS_LANG_CH)
             {
                 width = 540; //520 + 20;
             }
@@ -333,22 +333,22 @@ namespace DS10
 				// same as the plus/minus entry.
 				if (data.Equals(Properties.Resources.RENGE_TYPE_PM_STR))
 				{
-					rangeType = 0;
+					rangeType = DS10Constants.RENGE_TYPE_PM;
 					isSetRangeValue = false;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_MAX_STR))
 				{
-					rangeType = 1;
+					rangeType = DS10Constants.RENGE_TYPE_MAX;
 					isSetRangeValue = true;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_MIN_STR))
 				{
-					rangeType = 2;
+					rangeType = DS10Constants.RENGE_TYPE_MIN;
 					isSetRangeValue = true;
 				}
 				else if (data.Equals(Properties.Resources.RENGE_TYPE_UNUSE))
 				{
-					rangeType = 3;
+					rangeType = DS10Constants.RENGE_TYPE_UNUSE;
 					isSetRangeValue = true;
 				}
 				dataItem.SetRangeType_DS10M(index, rangeType.ToString());

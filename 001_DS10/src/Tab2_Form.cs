@@ -70,7 +70,7 @@ namespace DS10
 
         private void MoveCtrlPos()     //画面移動
         {
-            if (2 == DS10Constants.GetLang())
+            if (DS10Constants.OS_LANG_CH == DS10Constants.GetLang())
             {//中文
                 CTRL1_HEIGHT = 200;
             }
