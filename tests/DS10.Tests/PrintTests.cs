@@ -11,7 +11,7 @@ using Xunit;
 namespace DS10.Tests
 {
 	/// <summary>
-	/// Jobs 6 and 7 through the main window: the data print of one pot or of all pots and the
+	/// Printing through the main window: the data print of one pot or of all pots and the
 	/// window print, each printed on the default printer (a PDF printer, see README) and previewed.
 	/// </summary>
 	public class PrintTests

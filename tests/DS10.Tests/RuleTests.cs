@@ -6,7 +6,7 @@ using Xunit;
 namespace DS10.Tests
 {
 	/// <summary>
-	/// The rules the jobs rest on: judgement per range type, the measurement file reader's
+	/// The rules the program rests on: judgement per range type, the measurement file reader's
 	/// versions and short rows, the stage segmentation, the tables, the INI file.
 	/// </summary>
 	public class RuleTests
