@@ -2,7 +2,7 @@
  * Stand-in for the Windows profile API (GetPrivateProfileString and
  * WritePrivateProfileString of kernel32.dll), so that the program's INI file
  * works under Mono on Linux. Written from the program's own calls in
- * 001_DS10/src/INIFileIO.cs: section and key are always given, strings arrive
+ * DS10/src/INIFileIO.cs: section and key are always given, strings arrive
  * as UTF-8 char*, and the path uses '\' as separator.
  *
  * Build:  gcc -shared -fPIC -O2 -o libkernel32ini.so stubs/kernel32/kernel32.c
