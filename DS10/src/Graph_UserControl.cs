@@ -423,7 +423,7 @@ namespace DS10
             Prof.ChartAreas[0].AxisY.Maximum = DS10Constants.GetGraphMaxY();
 
             // Series 0 gets one point at 0; DrawProfile clears it on the first refresh.
-            Prof.Series[0].Points.Add(new[] { 0d });
+            Prof.Series[DS10Constants.GraphSeries.PREHEAT].Points.Add(new[] { 0d });
 
         }
 
@@ -483,24 +483,24 @@ namespace DS10
         /// </summary>
         public void DrawProfile()
         {
-            if ((Prof.Series[0].Points.Count > 0))
+            if ((Prof.Series[DS10Constants.GraphSeries.PREHEAT].Points.Count > 0))
             {
-                Prof.Series[0].Points.Clear();
+                Prof.Series[DS10Constants.GraphSeries.PREHEAT].Points.Clear();
             }
 
-            if ((Prof.Series[1].Points.Count > 0))
+            if ((Prof.Series[DS10Constants.GraphSeries.SOLDER].Points.Count > 0))
             {
-                Prof.Series[1].Points.Clear();
+                Prof.Series[DS10Constants.GraphSeries.SOLDER].Points.Clear();
             }
 
-            if ((Prof.Series[2].Points.Count > 0))
+            if ((Prof.Series[DS10Constants.GraphSeries.DIP].Points.Count > 0))
             {
-                Prof.Series[2].Points.Clear();
+                Prof.Series[DS10Constants.GraphSeries.DIP].Points.Clear();
             }
 
-            if ((Prof.Series[3].Points.Count > 0))
+            if ((Prof.Series[DS10Constants.GraphSeries.DIP2].Points.Count > 0))
             {
-                Prof.Series[3].Points.Clear();
+                Prof.Series[DS10Constants.GraphSeries.DIP2].Points.Clear();
             }
 
             double myX = 0;
@@ -512,15 +512,15 @@ namespace DS10
                 myX = i * (SampTime / 1000.0);
                 // Temperature rows are stored in tenths, so a raw 2345 plots as 234.5. The dip
                 // rows at 462 and 466 plot raw.
-                Prof.Series[0].Points.AddXY(myX, pfd[0, i] * 0.1);
-                Prof.Series[1].Points.AddXY(myX, pfd[1, i] * 0.1);
-                Prof.Series[2].Points.AddXY(myX, pfd[2, i]);
+                Prof.Series[DS10Constants.GraphSeries.PREHEAT].Points.AddXY(myX, pfd[0, i] * 0.1);
+                Prof.Series[DS10Constants.GraphSeries.SOLDER].Points.AddXY(myX, pfd[1, i] * 0.1);
+                Prof.Series[DS10Constants.GraphSeries.DIP].Points.AddXY(myX, pfd[2, i]);
 
                 // Series 3 stays empty unless isDS10PF() holds, because it is cleared above and
                 // refilled only here.
                 if (DS10Constants.isDS10PF())
                 {
-                    Prof.Series[3].Points.AddXY(myX, pfd[3, i]); 
+                    Prof.Series[DS10Constants.GraphSeries.DIP2].Points.AddXY(myX, pfd[3, i]); 
                 }
             }
         }
