@@ -51,12 +51,12 @@ namespace SynoRa
         // ----------------------------------------------------------------
         int GetLangNum()
         {
-            int langId = 1;     // 英語
+            int langId = (int)Ixmetor_Setup.LANG.EN;     // 英語
 
             // Exact match only; any other name, including neutral "ja", selects English.
             if (CultureInfo.CurrentCulture.Name == "ja-JP")
             {
-                langId = 0;     // 日本語
+                langId = (int)Ixmetor_Setup.LANG.JP;     // 日本語
             }
 
             return langId;
@@ -68,7 +68,7 @@ namespace SynoRa
             string fname = "English";
 
             // 日本語
-            if (GetLangNum() == 0)
+            if (GetLangNum() == (int)Ixmetor_Setup.LANG.JP)
             {
                 fname = "Japanese";
             }
