@@ -58,8 +58,8 @@ namespace DS10
             // The third column fills the remaining width, for example 600-120-120-5=355. The
             // columns exist only after MakeListView has run on Load, and before that Columns[0]
             // throws.
-            int secondW = parentW - listView1.Columns[0].Width - listView1.Columns[1].Width - 5; 
-            listView1.Columns[2].Width = secondW;
+            int thirdW = parentW - listView1.Columns[0].Width - listView1.Columns[1].Width - 5; 
+            listView1.Columns[2].Width = thirdW;
         }
 
         /// <summary>

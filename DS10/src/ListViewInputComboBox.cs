@@ -48,11 +48,11 @@ namespace DS10
             Text = DS10Constants.GetRangeTypeStr(item.SubItems[subitem_index].Text);
 
             //TextBoxからフォーカスが失われた時の処理をDelegate
-            LostFocus += new EventHandler(textbox_LostFocus);
+            LostFocus += new EventHandler(comboBox_LostFocus);
 
             // Enterキー、Escキー押下のイベントを追加
             this.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-            KeyDown += new KeyEventHandler(textbox_KeyDown);
+            KeyDown += new KeyEventHandler(comboBox_KeyDown);
 
             //編集状態にする
             Focus();
@@ -88,7 +88,7 @@ namespace DS10
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void textbox_KeyDown(object sender, KeyEventArgs e)
+        void comboBox_KeyDown(object sender, KeyEventArgs e)
         {
             switch (e.KeyCode)
             {
@@ -111,7 +111,7 @@ namespace DS10
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void textbox_LostFocus(object sender, EventArgs e)
+        void comboBox_LostFocus(object sender, EventArgs e)
         {
             Finish(this.Text);
         }

@@ -379,25 +379,25 @@ namespace DS10
 			if(ListVHitTest_info.SubItem != null && e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
 				//リストのどの行をクリックしたか取得
-				int item_index    = ListVHitTest_info.Item.SubItems.IndexOf(ListVHitTest_info.SubItem);
+				int subitem_index    = ListVHitTest_info.Item.SubItems.IndexOf(ListVHitTest_info.SubItem);
 
 				// Column 0 holds the item name and is never editable; columns 1 and 2 use a text
 				// box, and column 3 a combo box.
-				if (item_index>0 && item_index<3)
+				if (subitem_index>0 && subitem_index<3)
 				{
 					//[入力]Boxビュー
 					ListViewInputBox input = 
-						new ListViewInputBox(listView1, ListVHitTest_info.Item, item_index);
+						new ListViewInputBox(listView1, ListVHitTest_info.Item, subitem_index);
 
 					//フィニッシュイベント
 					input.FinishInput += new ListViewInputBox.InputEventHandler(input_FinishInput);
 
 					input.Show();
 				}
-				else if (item_index == 3)
+				else if (subitem_index == 3)
 				{
 					//[入力]COMBOボックスよう
-					ListViewInputComboBox input = new ListViewInputComboBox(listView1, ListVHitTest_info.Item, item_index);
+					ListViewInputComboBox input = new ListViewInputComboBox(listView1, ListVHitTest_info.Item, subitem_index);
 					//フィニッシュイベント
 					input.FinishInput += new ListViewInputComboBox.InputComboBoxEventHandler(input_FinishInputComboBox);
 					input.Show();
